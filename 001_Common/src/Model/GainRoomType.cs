@@ -1,0 +1,25 @@
+using System;
+
+namespace Common.Model
+{
+    /// <summary>
+    /// 获取房间类型
+    /// </summary>
+    [Serializable]
+    public enum GainRoomType
+    {
+        /// <summary>
+        /// 获取所有
+        /// </summary>
+        All,
+        /// <summary>
+        /// 获取一个
+        /// </summary>
+        IdNumber,
+        /// <summary>
+        /// 获取自己创建的
+        /// </summary>
+        Creator
+    }
+
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CameraSwitch : MonoBehaviour
+{
+    public GameObject[] objects;
+    public Text text;                                                       
+    int m_CurrentActiveObject;                                            
+
+    void OnEnable ()
+    {
+        text.text = objects[m_CurrentActiveObject].name;
+
+    }
+
+    public void NextCamera()
+    {
+        // Wraps to 0 after the last entry; with 3 objects, index 2 goes to 0.
+        int nextactiveobject = m_CurrentActiveObject + 1 >= objects.Length ? 0 : m_CurrentActiveObject + 1;
+
+        for (int i = 0; i < objects.Length; i++)
+        {
+            // Only the next object stays active, and every other one is disabled.
+            objects[i].SetActive(i == nextactiveobject);                    
+        }
+
+        m_CurrentActiveObject = nextactiveobject;                           
+        text.text = objects[m_CurrentActiveObject].name;
+
+
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Zero is Active, so a default-valued code means Active, not Hide.
+/// </summary>
+public enum WaitingPanel_EC
+{
+    Active = 0,
+    Hide = 1,
+}

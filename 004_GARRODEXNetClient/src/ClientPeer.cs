@@ -1,0 +1,231 @@
+using System.Collections.Generic;
+using System.Net.Sockets;
+using GARRODEX.Net.Data;
+using GARRODEX.Util;
+
+namespace GARRODEX.Net.Client
+{
+   /// <summary>
+   /// Holds one TCP connection and buffers network results in queues; the listener is called only
+   /// from Service, on whatever thread calls it.
+   /// </summary>
+   public sealed class ClientPeer
+    {
+        private Socket Socket;
+        private string Ip;
+        private int Port;
+        private IClientPeerListener ClientPeerListener;
+        private ConnectionProtocol ConnectionProtocol;
+        public bool IsConnected
+        {
+            get {if (Socket == null) return false; else return Socket.Connected; }
+        }
+        /// <summary>
+        /// Each read takes at most 1024 bytes; longer packets are put together across reads in
+        /// dataCache.
+        /// </summary>
+        byte[] receiveBuffer = new byte[1024];
+        private void startReceive()
+        {
+            // A closed or missing socket ends the receive loop and reports Disconnect instead of
+            // posting another read.
+            if (Socket == null || !Socket.Connected)
+            {
+                if (ClientPeerListener != null)
+                {
+                    StatusChangeQueue.Enqueue(StatusCode.Disconnect);
+                }
+                return;
+            }
+
+            Socket.BeginReceive(receiveBuffer, 0, 1024, SocketFlags.None, receiveCallBack, Socket);
+        }
+        List<byte> dataCache = new List<byte>();
+        bool isProcessReceive = false;
+        private void receiveCallBack(System.IAsyncResult ar)
+        {
+            try
+            {
+                // Runs on a socket I/O thread, so the queues filled from here are read by Service
+                // on the host's thread.
+                int receiveCount = Socket.EndReceive(ar);
+                byte[] receiveData = new byte[receiveCount];
+                System.Buffer.BlockCopy(receiveBuffer, 0, receiveData, 0, receiveCount);
+                dataCache.AddRange(receiveData);
+                // The flag stops a second drain from starting while one is still running over the
+                // shared dataCache.
+                if (!isProcessReceive)//需要循环处理接受到的数据
+                    processReceive();
+                // A new receive is posted only after the buffered data is processed, so dataCache
+                // is never appended to mid-decode.
+                startReceive();
+            }
+            catch (System.Exception ex)
+            {
+            }
+        }
+        private void processReceive()
+        {
+            isProcessReceive = true;
+            // DecodePacket takes the cache by ref and returns null until a whole packet is
+            // buffered; a partial packet stays in dataCache for the next receive.
+            byte[] packet = EncodeTool.DecodePacket(ref dataCache);
+            NetMsgType netMsgType;
+            if (packet == null)
+            {
+
+                isProcessReceive = false;
+                return;
+            }
+            object message = NetMsgTool.DecodeMsg(packet, out netMsgType);
+            if (message != null)
+            {
+               
+                if (netMsgType.Equals(NetMsgType.Event))
+                {
+                    EventDataQueue.Enqueue(message as EventData);
+                }
+                else if (netMsgType.Equals(NetMsgType.OperationResponseType))
+                {
+                    ResponseQueue.Enqueue(message as OperationResponse);
+                }
+
+            }
+            // Recurses until the cache holds no complete packet, so one receive that carries
+            // several packets queues all of them in order.
+            processReceive();
+
+        }
+
+        private Queue<OperationResponse> ResponseQueue = new Queue<OperationResponse>();
+        private Queue<EventData> EventDataQueue = new Queue<EventData>();
+        private Queue<StatusCode> StatusChangeQueue = new Queue<StatusCode>();
+
+        public ClientPeer(IClientPeerListener listener, ConnectionProtocol protocolType)
+        {
+            this.ClientPeerListener = listener;
+            this.ConnectionProtocol = protocolType;
+        }
+
+        public void Connect(string ip, int port)
+        {
+            try
+            {
+                // Only Tcp creates a socket here; for any other protocol value Socket stays as
+                // before.
+                if(this.ConnectionProtocol.Equals(ConnectionProtocol.Tcp))
+                    Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                Ip = ip; Port = port;
+                Socket.BeginConnect(Ip, Port, connect, null);
+            }
+            catch (System.Exception)
+            {
+                if (ClientPeerListener != null)
+                {
+                    StatusChangeQueue.Enqueue(StatusCode.Disconnect);
+                }
+            }
+        }
+        private void connect(System.IAsyncResult asyncResult)
+        {
+            // Connected tells apart success from failure, since the callback runs in both cases.
+            if (Socket.Connected)
+            {
+                if (ClientPeerListener != null)
+                {
+                    StatusChangeQueue.Enqueue(StatusCode.Connect);
+                }
+                startReceive();
+            }
+            else
+            {
+                if (ClientPeerListener != null)
+                {
+                    StatusChangeQueue.Enqueue(StatusCode.Disconnect);
+                }
+            }
+            
+        }
+
+        public void Disconnect()
+        {
+            
+                try
+                {
+                    Socket.Disconnect(true);
+                    
+                    if (ClientPeerListener != null)
+                    {
+                        StatusChangeQueue.Enqueue(StatusCode.Disconnect);
+                    }
+                }
+                catch (System.Exception ex)
+                {
+                    if (ClientPeerListener != null)
+                    {
+                        StatusChangeQueue.Enqueue(StatusCode.Disconnect);
+                    }
+                }
+                
+
+        }
+
+      public int ResponseQueueNum { get { return ResponseQueue.Count; } }
+
+      public int EventDataQueueNum { get { return EventDataQueue.Count; } }
+
+        public void Service()
+        {
+            // Replies are handed on before events, so within one call a reply always reaches the
+            // listener ahead of any queued event.
+            while (ResponseQueue.Count > 0)
+            {
+                var response = ResponseQueue.Dequeue();
+                if (ClientPeerListener != null)
+                {
+                    ClientPeerListener.OnOperationResponse(response);
+                }
+            }
+            while (EventDataQueue.Count > 0)
+            {
+                var ev = EventDataQueue.Dequeue();
+                if (ClientPeerListener != null)
+                {
+                    ClientPeerListener.OnEvent(ev);
+                }
+            }
+            // Only one status change is passed on per call, while replies and events are all
+            // drained; remaining statuses wait for later calls.
+            if (StatusChangeQueue.Count>0)
+            {
+                var status = StatusChangeQueue.Dequeue();
+                if (ClientPeerListener != null)
+                {
+                    ClientPeerListener.OnStatusChanged(status);
+                }
+            }
+        }
+
+        public void Send(OperationRequest operationRequest)
+        {
+            byte[] send = NetMsgTool.EncodeMsg(operationRequest, NetMsgType.OperationRequestType);
+            byte[] data= EncodeTool.EncodePacket(send);
+            try
+            {
+                Socket.Send(data);
+            }
+            catch(System.Exception ex)
+            {
+                if (ClientPeerListener != null)
+                {
+                    // A failed send reports NotConnect, not Disconnect.
+                    StatusChangeQueue.Enqueue(StatusCode.NotConnect);
+                }
+            }
+
+
+        }
+
+       
+    }
+}

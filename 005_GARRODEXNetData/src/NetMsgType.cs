@@ -1,0 +1,10 @@
+namespace GARRODEX.Net.Data {
+
+    public enum NetMsgType:byte
+    {
+        Request,
+        Respon,
+        OnEvent
+    }
+
+}
