@@ -10,7 +10,6 @@ using System.Text;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
 using LitJson;
-using GARRODEX.UI;
 using GARRODEX.Scene;
 
 public class Loginxhj : MonoEvent

@@ -6,7 +6,7 @@ using GARRODEX.Net.Client;
 using GARRODEX.Net.Data;
 
 /// <summary>
-/// Singleton that owns the UDP peer, services it every frame and forwards server events and
+/// Singleton that owns the TCP peer, services it every frame and forwards server events and
 /// operation responses, keyed by their code.
 /// </summary>
 public class NetManger : MonoBehaviour, IClientPeerListener, IMsgDispatch
@@ -53,14 +53,14 @@ public class NetManger : MonoBehaviour, IClientPeerListener, IMsgDispatch
         {
             // The connect callback fires once, on the first Connected or Disconnected status, and
             // is then cleared.
-            if(statusCode.Equals(StatusCode.Connected)||statusCode.Equals(StatusCode.Disconnected))
+            if(statusCode.Equals(StatusCode.Connect)||statusCode.Equals(StatusCode.Disconnect))
             {
                 ConnectCallBack(statusCode);
                 ConnectCallBack = null;
             }
         }
 
-        if(statusCode.Equals(StatusCode.Connected))
+        if(statusCode.Equals(StatusCode.Connect))
         {
             Debug.Log(statusCode);
         }
@@ -73,7 +73,7 @@ public class NetManger : MonoBehaviour, IClientPeerListener, IMsgDispatch
     private void Init()
     {
         // The handlers are built only so they register themselves. The instances are not stored.
-        Peer = new ClientPeer(this, ConnectionProtocol.Udp);
+        Peer = new ClientPeer(this, ConnectionProtocol.Tcp);
         new HeartbeatRequest();
         new TestRequest();
         new TestEvent();

@@ -83,6 +83,7 @@ public class RecordingPanel : MonoBehaviour
     /// </summary>
     public void End()
     {
+        End(true);
     }
     /// <summary>
     /// 结束录音
@@ -148,6 +149,14 @@ public class RecordingPanel : MonoBehaviour
         txtTime.text = "00:00/00:00";
         txtShow.text = recordingMsg.Content;
 
+        RecordMgr.Instance.StartRecord(value =>
+        {
+            if (value)
+            {
+                RecordMgr.Instance.AmplitudeCallBack = SetAmplitude;
+            }
+            recordingMsg.StartRecordCallBack?.Invoke(value);
+        });
         gameObject.SetActive(true);
         // Stopping the previous animation keeps a second Record call from running two timers.
         if (coroutine != null)

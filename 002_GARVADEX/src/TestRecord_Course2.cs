@@ -58,6 +58,7 @@ public class TestRecord_Course2 : MonoEvent
                                 {
                                     SetTXT("评测分数：" + (((Xml_result)data).read_chapter.rec_paper.read_chapter.total_score) + "   总分：5    是否属于乱读：" + ((Xml_result)data).read_chapter.rec_paper.read_chapter.is_rejected.ToString() + "\n\n\n");
                                     Debug.Log("评分分数："+ ((Xml_result)data).read_chapter.rec_paper.read_chapter.total_score);
+                                    score = ((Xml_result)data).read_chapter.rec_paper.read_chapter.total_score;
                                 }
                                 else
                                 {

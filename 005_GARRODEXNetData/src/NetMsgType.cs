@@ -2,9 +2,9 @@ namespace GARRODEX.Net.Data {
 
     public enum NetMsgType:byte
     {
-        Request,
-        Respon,
-        OnEvent
+        OperationRequestType,
+        OperationResponseType,
+        Event
     }
 
 }

@@ -1,0 +1,214 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// One run of the Player: builds a scene, drives it by typed commands and keeps what it printed.
+    /// </summary>
+    public sealed class Session : IDisposable
+    {
+        private readonly TextWriter console = Console.Out;
+        private readonly StringWriter output = new StringWriter();
+
+        public readonly Player.Shell Shell;
+
+        public Session(string scene, string microphone = null)
+        {
+            Environment.SetEnvironmentVariable("MICROPHONE_WAV", microphone);
+            Console.SetOut(TextWriter.Synchronized(output));
+            Shell = new Player.Shell();
+            Shell.Start(scene);
+        }
+
+        public string Log => output.ToString();
+
+        public string Scene => SceneManager.GetActiveScene().name;
+
+        /// <summary>
+        /// Runs commands, each followed by a short wait so that loads started by it can land.
+        /// </summary>
+        public void Run(params string[] lines)
+        {
+            foreach (string line in lines)
+            {
+                Shell.Run(line);
+                Shell.Wait(0.1f);
+            }
+        }
+
+        /// <summary>
+        /// The screen line of the named object, or null when it shows nothing.
+        /// </summary>
+        public string Line(string name)
+        {
+            return Player.Shell.Screen().Split('\n').Select(l => l.TrimEnd('\r')).FirstOrDefault(l => l.StartsWith(name + ": "));
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds, failing after the given game time.
+        /// </summary>
+        public void Until(Func<bool> condition, float seconds = 30)
+        {
+            for (float t = 0; !condition(); t += Player.Shell.Step)
+            {
+                Assert.True(t < seconds, "timed out; log tail: " + Tail());
+                Shell.Frame();
+            }
+        }
+
+        public static GameObject Object(string name)
+        {
+            return EngineHost.AllObjects.First(go => go != null && go.name == name);
+        }
+
+        public static bool Active(string name)
+        {
+            return EngineHost.AllObjects.Any(go => go != null && go.name == name && go.activeInHierarchy);
+        }
+
+        private string Tail()
+        {
+            string log = Log;
+            return log.Substring(Math.Max(0, log.Length - 1500));
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(console);
+            Environment.SetEnvironmentVariable("MICROPHONE_WAV", null);
+            EngineHost.Reset();
+        }
+
+        /// <summary>
+        /// A 16 kHz mono WAV: a tone for the first toneSeconds, then silence up to seconds.
+        /// </summary>
+        public static string Wav(float seconds, float toneSeconds)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "take-" + Guid.NewGuid().ToString("N") + ".wav");
+            int n = (int)(seconds * 16000);
+            using (BinaryWriter w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write("RIFF".ToCharArray());
+                w.Write(36 + n * 2);
+                w.Write("WAVEfmt ".ToCharArray());
+                w.Write(16);
+                w.Write((short)1);
+                w.Write((short)1);
+                w.Write(16000);
+                w.Write(32000);
+                w.Write((short)2);
+                w.Write((short)16);
+                w.Write("data".ToCharArray());
+                w.Write(n * 2);
+                for (int i = 0; i < n; i++)
+                {
+                    w.Write((short)(i < toneSeconds * 16000 ? 12000 * Math.Sin(i * 2 * Math.PI * 440 / 16000) : 0));
+                }
+            }
+            return path;
+        }
+    }
+
+    /// <summary>
+    /// The three service stand-ins, started once on free loopback ports; StreamingAssets beside the
+    /// tests is pointed at them before anything reads it.
+    /// </summary>
+    public sealed class Services : IDisposable
+    {
+        private readonly List<Process> processes = new List<Process>();
+        private readonly List<string> lines = new List<string>();
+
+        public readonly int GamePort = FreePort();
+        public readonly string UploadLog = Path.GetTempFileName();
+
+        public Services()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "GARVADEX.slnx")))
+            {
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            }
+            int platform = FreePort(), speech = FreePort();
+            Start("dotnet", root + "/stubs/WebServices/bin/Debug/net10.0/WebServices.dll --platform " + platform
+                + " --speech " + speech + " --log " + UploadLog, "speech listening");
+            Start("mono", root + "/stubs/GameServer/bin/Debug/net48/GameServer.exe " + GamePort, "listening");
+            string assets = Application.streamingAssetsPath + "/";
+            File.WriteAllText(assets + "IP.txt", "http://127.0.0.1:" + platform + "/");
+            File.WriteAllText(assets + "XunFeiURL.txt", "ws://127.0.0.1:" + speech + "/");
+        }
+
+        /// <summary>
+        /// What the services printed so far.
+        /// </summary>
+        public string Output
+        {
+            get
+            {
+                lock (lines)
+                {
+                    return string.Join("\n", lines);
+                }
+            }
+        }
+
+        private void Start(string program, string arguments, string ready)
+        {
+            Process p = new Process();
+            p.StartInfo = new ProcessStartInfo(program, arguments)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            p.OutputDataReceived += (s, e) =>
+            {
+                lock (lines)
+                {
+                    lines.Add(e.Data);
+                }
+            };
+            p.Start();
+            p.BeginOutputReadLine();
+            processes.Add(p);
+            for (int i = 0; i < 300 && !Output.Contains(ready); i++)
+            {
+                Thread.Sleep(50);
+            }
+            Assert.Contains(ready, Output);
+        }
+
+        public static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public void Dispose()
+        {
+            foreach (Process p in processes)
+            {
+                p.Kill();
+            }
+        }
+    }
+
+    [CollectionDefinition("Player")]
+    public class PlayerCollection : ICollectionFixture<Services>
+    {
+    }
+}
