@@ -125,6 +125,7 @@ namespace Player
                 "btnNo", Btn("HintNo", hint, "取消"));
 
             GameObject testPanel = Child("TestRecordPanel", canvas, false);
+            Add<RectTransform>(testPanel).sizeDelta = new Vector2(400, 300);
             AudioSource testAudio = Add<AudioSource>(testPanel);
             GameObject log = Child("LogView", testPanel);
             Text txtLog = Txt("txtLog", log, string.Empty);
@@ -359,8 +360,10 @@ namespace Player
         private static void Panels(GameObject canvas)
         {
             GameObject prompt = Child("PromptPanel", canvas);
+            // A text button: PromptPanel writes its caption into the Text on the button itself.
+            Text yes = Txt("PromptYes", prompt, "确定");
             Add<PromptPanel>(prompt,
-                "btnYes", Btn("PromptYes", prompt, "确定"),
+                "btnYes", Add<Button>(yes.gameObject),
                 "txtContent", Txt("PromptContent", prompt, string.Empty),
                 "txtTitle", Txt("PromptTitle", prompt, string.Empty));
             GameObject bar = Child("PromptBar", canvas);
@@ -404,6 +407,8 @@ namespace Player
             GameObject canvas = Root("Canvas");
             Add<Canvas>(canvas);
             Add<RectTransform>(canvas).sizeDelta = new Vector2(1920, 1080);
+            // An overlay canvas covers the 1920x1080 screen, centred on it.
+            canvas.transform.position = new Vector3(960, 540, 0);
             return canvas;
         }
 

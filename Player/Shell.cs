@@ -39,11 +39,12 @@ namespace Player
         }
 
         /// <summary>
-        /// Runs one frame; while a network operation is in flight the frame also passes in real time.
+        /// Runs one frame; while a network operation is in flight, or the game-server client is up,
+        /// the frame also passes in real time.
         /// </summary>
         public void Frame()
         {
-            if (EngineHost.NetworkBusy)
+            if (EngineHost.NetworkBusy || NetManger.Instance != null)
             {
                 Thread.Sleep((int)(Step * 1000));
             }
@@ -192,7 +193,7 @@ namespace Player
 
         /// <summary>
         /// Drags a source onto a target: begin and drag on the source, enter and drop on the target,
-        /// end on the source, exit on the target.
+        /// then end on the source; the pointer stays over the target.
         /// </summary>
         private static void Drag(GameObject source, GameObject target)
         {
@@ -218,10 +219,6 @@ namespace Player
             {
                 h.OnEndDrag(data);
             }
-            foreach (IPointerExitHandler h in target.GetComponents<IPointerExitHandler>())
-            {
-                h.OnPointerExit(data);
-            }
         }
 
         /// <summary>
@@ -232,73 +229,78 @@ namespace Player
             StringBuilder sb = new StringBuilder();
             foreach (GameObject go in EngineHost.AllObjects.ToList())
             {
-                if (go == null || !go.activeInHierarchy)
+                string line = go == null || !go.activeInHierarchy ? null : Describe(go);
+                if (line != null)
                 {
-                    continue;
-                }
-                List<string> parts = new List<string>();
-                Text text = go.GetComponent<Text>();
-                if (text != null)
-                {
-                    parts.Add("text=\"" + text.text + "\"");
-                }
-                InputField input = go.GetComponent<InputField>();
-                if (input != null)
-                {
-                    parts.Add("input=\"" + input.text + "\"");
-                }
-                TextMesh mesh = go.GetComponent<TextMesh>();
-                if (mesh != null)
-                {
-                    parts.Add("text=\"" + mesh.text + "\"");
-                }
-                Image image = go.GetComponent<Image>();
-                if (image != null && (image.overrideSprite ?? image.sprite) != null)
-                {
-                    parts.Add("sprite=" + SpriteName(image.overrideSprite ?? image.sprite));
-                }
-                if (image != null && image.color != Color.white)
-                {
-                    parts.Add("color=" + image.color);
-                }
-                SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
-                if (renderer != null && renderer.sprite != null)
-                {
-                    parts.Add("sprite=" + SpriteName(renderer.sprite));
-                }
-                Toggle toggle = go.GetComponent<Toggle>();
-                if (toggle != null)
-                {
-                    parts.Add("isOn=" + toggle.isOn);
-                }
-                Slider slider = go.GetComponent<Slider>();
-                if (slider != null)
-                {
-                    parts.Add("value=" + slider.value.ToString("F3", CultureInfo.InvariantCulture));
-                }
-                Animator animator = go.GetComponent<Animator>();
-                if (animator != null)
-                {
-                    foreach (AnimatorControllerParameter p in animator.parameters)
-                    {
-                        parts.Add(p.name + "=" + animator.GetBool(p.name));
-                    }
-                    if (!string.IsNullOrEmpty(animator.currentState))
-                    {
-                        parts.Add("state=" + animator.currentState);
-                    }
-                }
-                AudioSource audio = go.GetComponent<AudioSource>();
-                if (audio != null && audio.isPlaying)
-                {
-                    parts.Add("playing=" + audio.clip.name);
-                }
-                if (parts.Count > 0)
-                {
-                    sb.AppendLine(go.name + ": " + string.Join(" ", parts));
+                    sb.AppendLine(line);
                 }
             }
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// One object's line of the screen, or null when it shows nothing.
+        /// </summary>
+        public static string Describe(GameObject go)
+        {
+            List<string> parts = new List<string>();
+            Text text = go.GetComponent<Text>();
+            if (text != null)
+            {
+                parts.Add("text=\"" + text.text + "\"");
+            }
+            InputField input = go.GetComponent<InputField>();
+            if (input != null)
+            {
+                parts.Add("input=\"" + input.text + "\"");
+            }
+            TextMesh mesh = go.GetComponent<TextMesh>();
+            if (mesh != null)
+            {
+                parts.Add("text=\"" + mesh.text + "\"");
+            }
+            Image image = go.GetComponent<Image>();
+            if (image != null && (image.overrideSprite ?? image.sprite) != null)
+            {
+                parts.Add("sprite=" + SpriteName(image.overrideSprite ?? image.sprite));
+            }
+            if (image != null && image.color != Color.white)
+            {
+                parts.Add("color=" + image.color);
+            }
+            SpriteRenderer renderer = go.GetComponent<SpriteRenderer>();
+            if (renderer != null && renderer.sprite != null)
+            {
+                parts.Add("sprite=" + SpriteName(renderer.sprite));
+            }
+            Toggle toggle = go.GetComponent<Toggle>();
+            if (toggle != null)
+            {
+                parts.Add("isOn=" + toggle.isOn);
+            }
+            Slider slider = go.GetComponent<Slider>();
+            if (slider != null)
+            {
+                parts.Add("value=" + slider.value.ToString("F3", CultureInfo.InvariantCulture));
+            }
+            Animator animator = go.GetComponent<Animator>();
+            if (animator != null)
+            {
+                foreach (AnimatorControllerParameter p in animator.parameters)
+                {
+                    parts.Add(p.name + "=" + animator.GetBool(p.name));
+                }
+                if (!string.IsNullOrEmpty(animator.currentState))
+                {
+                    parts.Add("state=" + animator.currentState);
+                }
+            }
+            AudioSource audio = go.GetComponent<AudioSource>();
+            if (audio != null && audio.isPlaying)
+            {
+                parts.Add("playing=" + audio.clip.name);
+            }
+            return parts.Count > 0 ? go.name + ": " + string.Join(" ", parts) : null;
         }
 
         private static string SpriteName(Sprite sprite)

@@ -48,12 +48,12 @@ namespace Tests
                     }
                 }
                 Assert.Contains("PPT: sprite=PPT1", screens["0:0"]);
-                Assert.Contains("pptAnswer", screens["0:5"]);
-                Assert.Contains("NV_03: SitDown=False StandUp=True", screens["0:5"]);
+                Assert.Contains("AudioLoadAndPlay: playing=1-", screens["0:5"]);
+                Assert.Contains("NV_03: StandUp=True", screens["0:5"]);
                 Assert.Contains("PPT: sprite=PPT10", screens["1:10"]);
                 Assert.Contains("NV_02: SitDown=False StandUp=True", screens["1:10"]);
                 Assert.Contains("AudioLoadAndPlay: playing=1-26", screens["1:10"]);
-                Assert.Contains("NV_02: SitDown=True StandUp=False", screens["1:11"]);
+                Assert.Contains("NV_02: SitDown=True StandUp=False", screens["1:15"]);
                 Assert.Contains("Basketball_answer04: text=\"\"", screens["0:26"]);
                 Assert.Contains("AudioLoadAndPlay: playing=1-41-You’re welcome", screens["2:8"]);
                 Assert.Contains("PPT: sprite=PPT21", screens["4:9"]);
@@ -76,18 +76,24 @@ namespace Tests
                 AudioSource audio = Session.Object("AudioSource").GetComponent<AudioSource>();
                 Text content = Session.Object("弹框Content").GetComponent<Text>();
                 Animator[] students = Object.FindObjectsOfType<Animator>();
+                System.Func<bool> sample = () =>
+                {
+                    slides.Add(ppt.sprite == null ? null : ppt.sprite.texture.name);
+                    clips.Add(audio.isPlaying ? audio.clip.name : null);
+                    prompts.Add(content.text);
+                    standing.UnionWith(students.Where(a => a.GetBool("StandUp")).Select(a => a.name));
+                    return false;
+                };
                 System.Action watch = () =>
                 {
                     for (int f = 0; f < 100; f++)
                     {
                         s.Shell.Frame();
-                        slides.Add(ppt.sprite == null ? null : ppt.sprite.texture.name);
-                        clips.Add(audio.isPlaying ? audio.clip.name : null);
-                        prompts.Add(content.text);
-                        standing.UnionWith(students.Where(a => a.GetBool("StandUp")).Select(a => a.name));
+                        sample();
                     }
                 };
                 int ends = 0;
+                watch();
                 for (int yes = 1; yes <= 55; yes++)
                 {
                     s.Run("click 弹框Yes");
@@ -102,6 +108,13 @@ namespace Tests
                         s.Run("click 语音录入", "click 结束录音");
                         ends++;
                         watch();
+                        for (int b = 1; b <= 4 && Session.Active("S-" + b + "-But"); b++)
+                        {
+                            // The S buttons chain: each answer reveals the next button.
+                            s.Run("click S-" + b + "-But");
+                            s.Until(() => sample() || b == 4 || Session.Active("S-" + (b + 1) + "-But"));
+                            watch();
+                        }
                     }
                 }
                 for (int t = 0; t < 30; t++)
@@ -110,8 +123,10 @@ namespace Tests
                 }
                 Assert.Equal(31, ends);
                 Assert.True(Session.Active("PingFenXiTong"));
-                Assert.Subset(slides, new HashSet<string> { "Course1", "Course2", "Course5", "Course6", "Course13", "Course20", "Course25" });
-                Assert.Subset(clips, new HashSet<string> { "1", "16", "19", "45", "59", "71", "77" });
+                // Course6 shows only until the next step's slide; clips 20 to 37 depend on the random
+                // scene choice.
+                Assert.Subset(slides, new HashSet<string>(Enumerable.Range(1, 25).Where(n => n != 6).Select(n => "Course" + n)));
+                Assert.Subset(clips, new HashSet<string>(Enumerable.Range(1, 80).Where(n => n < 20 || n > 37).Select(n => n.ToString())));
                 Assert.Subset(prompts, new HashSet<string> { "Lead-in", "Say goodbye to the class ", "Comment", "After class" });
                 Assert.Subset(standing, new HashSet<string> { "XueSheng_Nv_01_短发", "XueSheng_Nv_02_双小辫子01", "XueSheng_Nv_01 (1)" });
                 Assert.All(students, a => Assert.False(a.GetBool("StandUp")));

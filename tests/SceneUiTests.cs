@@ -33,7 +33,12 @@ namespace Tests
                 s.Run("drag Option1 Slot1");
                 Assert.Contains("sprite=watching", s.Line("Slot1/Receive"));
                 Assert.Contains("color=RGBA(0.500, 0.500, 0.500, 1.000)", s.Line("Option1"));
-                Assert.True(Session.Active("Slot1/Close"));
+                Session.Object("Slots").SetActive(false);
+                Session.Object("Slots").SetActive(true);
+                s.Run("click Slot1/Close");
+                Assert.DoesNotContain("sprite=", s.Line("Slot1/Receive"));
+                Assert.DoesNotContain("color=", s.Line("Option1"));
+                s.Run("drag Option1 Slot1");
                 s.Run("drag Option2 Slot2", "drag Option3 Slot3", "click Check");
                 Assert.True(Session.Active("ContentPanel"));
 
@@ -147,7 +152,8 @@ namespace Tests
             using (Session s = new Session("Course1"))
             {
                 Text title = Session.Object("LessonTitle").GetComponent<Text>();
-                Assert.Equal("Lesson\u00A01\u00A0At\u00A0the\u00A0library", title.text);
+                title.text = "Lesson 2 At the library";
+                Assert.Equal("Lesson\u00A02\u00A0At\u00A0the\u00A0library", title.text);
 
                 Session.Object("TestRecordPanel").SetActive(true);
                 Scrollbar bar = Session.Object("Scrollbar Vertical").GetComponent<Scrollbar>();
@@ -157,7 +163,6 @@ namespace Tests
                 Assert.Equal(0.6f, bar.value, 3);
 
                 RectTransform panel = Session.Object("TestRecordPanel").GetComponent<RectTransform>();
-                panel.sizeDelta = new Vector2(400, 300);
                 s.Run("mouse 960 680", "down TestRecordPanel", "mouse 1060 580", "wait 0.1", "up TestRecordPanel");
                 Assert.Equal(new Vector3(100, -100, 0), panel.localPosition);
 

@@ -49,11 +49,11 @@ namespace Tests
         }
 
         /// <summary>
-        /// The screen line of the named object, or null when it shows nothing.
+        /// The screen line of the named active object (a name or a path), or null when it shows nothing.
         /// </summary>
         public string Line(string name)
         {
-            return Player.Shell.Screen().Split('\n').Select(l => l.TrimEnd('\r')).FirstOrDefault(l => l.StartsWith(name + ": "));
+            return Player.Shell.Describe(Player.Shell.Find(name));
         }
 
         /// <summary>
@@ -73,9 +73,16 @@ namespace Tests
             return EngineHost.AllObjects.First(go => go != null && go.name == name);
         }
 
-        public static bool Active(string name)
+        public static bool Active(string path)
         {
-            return EngineHost.AllObjects.Any(go => go != null && go.name == name && go.activeInHierarchy);
+            try
+            {
+                return Player.Shell.Find(path) != null;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
         }
 
         private string Tail()

@@ -42,7 +42,7 @@ namespace Tests
         [Fact]
         public void WavHoldsAHeaderAndTheClipsSamples()
         {
-            AudioClip clip = AudioClip.Create("take", 4, 2, 8000, false);
+            AudioClip clip = AudioClip.Create("take", 2, 2, 8000, false);
             clip.SetData(new[] { 0f, 0.5f, -0.5f, 1f }, 0);
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "x", "take.wav");
             WavUtility.SaveForWav(clip, path);

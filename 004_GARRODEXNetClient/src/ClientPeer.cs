@@ -128,7 +128,15 @@ namespace GARRODEX.Net.Client
         }
         private void connect(System.IAsyncResult asyncResult)
         {
-            // Connected tells apart success from failure, since the callback runs in both cases.
+            // EndConnect completes the attempt (a failure leaves Connected false); Connected then
+            // tells apart success from failure, since the callback runs in both cases.
+            try
+            {
+                Socket.EndConnect(asyncResult);
+            }
+            catch (SocketException)
+            {
+            }
             if (Socket.Connected)
             {
                 if (ClientPeerListener != null)

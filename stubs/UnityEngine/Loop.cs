@@ -389,6 +389,7 @@ namespace UnityEngine
     {
         internal volatile bool done;
         internal float progressValue;
+        internal bool activating;
 
         public bool isDone
         {

@@ -363,7 +363,9 @@ namespace UnityEngine
         /// </summary>
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+            // The object itself is searched whether or not it is active.
+            T own = components.OfType<T>().FirstOrDefault();
+            return own != null ? own : GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         }
 
         /// <summary>

@@ -77,8 +77,11 @@ namespace UnityEngine.SceneManagement
             foreach (KeyValuePair<string, AsyncOperation> load in loading.ToList())
             {
                 AsyncOperation operation = load.Value;
+                // Activation takes effect a frame after it is allowed, as the scene integrates.
+                bool activate = operation.progressValue >= 0.9f && operation.allowSceneActivation && operation.activating;
+                operation.activating = operation.allowSceneActivation;
                 operation.progressValue = Math.Min(0.9f, operation.progressValue + 0.3f);
-                if (operation.progressValue >= 0.9f && operation.allowSceneActivation)
+                if (activate)
                 {
                     loading.Remove(load);
                     any |= Load(load.Key);

@@ -159,6 +159,7 @@ public static class Program
             {
                 Console.WriteLine("speech: closed before \"end\"");
                 await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, null, CancellationToken.None);
+                socket.Dispose();
                 return;
             }
             if (kind == WebSocketMessageType.Binary)
@@ -201,6 +202,7 @@ public static class Program
         {
         }
         await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, null, CancellationToken.None);
+        socket.Dispose();
     }
 
     /// <summary>
