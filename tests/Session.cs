@@ -150,7 +150,7 @@ namespace Tests
             int platform = FreePort(), speech = FreePort();
             Start("dotnet", root + "/stubs/WebServices/bin/Debug/net10.0/WebServices.dll --platform " + platform
                 + " --speech " + speech + " --log " + UploadLog, "speech listening");
-            Start("mono", root + "/stubs/GameServer/bin/Debug/net48/GameServer.exe " + GamePort, "listening");
+            Start("mono", root + "/stubs/GameServer/bin/Debug/net48/GameServer.exe " + GamePort, "game server listening");
             string assets = Application.streamingAssetsPath + "/";
             File.WriteAllText(assets + "IP.txt", "http://127.0.0.1:" + platform + "/");
             File.WriteAllText(assets + "XunFeiURL.txt", "ws://127.0.0.1:" + speech + "/");

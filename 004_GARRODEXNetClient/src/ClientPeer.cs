@@ -49,6 +49,12 @@ namespace GARRODEX.Net.Client
                 // Runs on a socket I/O thread, so the queues filled from here are read by Service
                 // on the host's thread.
                 int receiveCount = Socket.EndReceive(ar);
+                // Zero bytes means the server closed the connection: close too, so startReceive
+                // reports Disconnect instead of reading again.
+                if (receiveCount == 0)
+                {
+                    Socket.Close();
+                }
                 byte[] receiveData = new byte[receiveCount];
                 System.Buffer.BlockCopy(receiveBuffer, 0, receiveData, 0, receiveCount);
                 dataCache.AddRange(receiveData);
