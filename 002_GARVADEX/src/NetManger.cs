@@ -51,7 +51,7 @@ public class NetManger : MonoBehaviour, IClientPeerListener, IMsgDispatch
     {
         if (ConnectCallBack != null)
         {
-            // The connect callback fires once, on the first Connected or Disconnected status, and
+            // The connect callback fires once, on the first Connect or Disconnect status, and
             // is then cleared.
             if(statusCode.Equals(StatusCode.Connect)||statusCode.Equals(StatusCode.Disconnect))
             {

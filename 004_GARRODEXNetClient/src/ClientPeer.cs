@@ -49,12 +49,6 @@ namespace GARRODEX.Net.Client
                 // Runs on a socket I/O thread, so the queues filled from here are read by Service
                 // on the host's thread.
                 int receiveCount = Socket.EndReceive(ar);
-                // Zero bytes means the server closed the connection: close too, so startReceive
-                // reports Disconnect instead of reading again.
-                if (receiveCount == 0)
-                {
-                    Socket.Close();
-                }
                 byte[] receiveData = new byte[receiveCount];
                 System.Buffer.BlockCopy(receiveBuffer, 0, receiveData, 0, receiveCount);
                 dataCache.AddRange(receiveData);
@@ -134,15 +128,7 @@ namespace GARRODEX.Net.Client
         }
         private void connect(System.IAsyncResult asyncResult)
         {
-            // EndConnect completes the attempt (a failure leaves Connected false); Connected then
-            // tells apart success from failure, since the callback runs in both cases.
-            try
-            {
-                Socket.EndConnect(asyncResult);
-            }
-            catch (SocketException)
-            {
-            }
+            // Connected tells apart success from failure, since the callback runs in both cases.
             if (Socket.Connected)
             {
                 if (ClientPeerListener != null)
