@@ -26,7 +26,7 @@ namespace UnityEngine
         internal static readonly List<WebSocket> sockets = new List<WebSocket>();
         internal static int requests;
         internal static double clock;
-        private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>
         /// True while a WWW, UnityWebRequest or WebSocket operation is in flight.
@@ -181,7 +181,7 @@ namespace UnityEngine
         internal static object Call(Behaviour b, string name)
         {
             Type type = b.GetType();
-            string key = type.AssemblyQualifiedName + ":" + name;
+            (Type, string) key = (type, name);
             if (!methods.TryGetValue(key, out MethodInfo m))
             {
                 for (Type t = type; m == null && t != typeof(Behaviour); t = t.BaseType)
