@@ -51,10 +51,8 @@ namespace Player
                 "inputs_password", Input("inputs_password", canvas),
                 "btn_login", Btn("btn_login", canvas, "登录"),
                 "btn_zhuanjia", Btn("btn_zhuanjia", canvas, "专家入口"),
-                "YongHuMingCuoWu", Txt("YongHuMingCuoWu", canvas, "用户名或密码错误").gameObject,
-                "QingShuRuYongHuMing", Txt("QingShuRuYongHuMing", canvas, "请输入用户名和密码").gameObject);
-            Find("YongHuMingCuoWu").SetActive(false);
-            Find("QingShuRuYongHuMing").SetActive(false);
+                "YongHuMingCuoWu", Hidden(Txt("YongHuMingCuoWu", canvas, "用户名或密码错误").gameObject),
+                "QingShuRuYongHuMing", Hidden(Txt("QingShuRuYongHuMing", canvas, "请输入用户名和密码").gameObject));
         }
 
         private static void Loading()
@@ -395,11 +393,6 @@ namespace Player
         {
             go.SetActive(false);
             return go;
-        }
-
-        private static GameObject Find(string name)
-        {
-            return EngineHost.AllObjects.First(go => go.name == name);
         }
 
         private static GameObject Canvas()

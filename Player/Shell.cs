@@ -184,7 +184,11 @@ namespace Player
 
         private static void Send<T>(GameObject target, Action<T, PointerEventData> call) where T : class
         {
-            PointerEventData data = Pointer(target);
+            Send(target, Pointer(target), call);
+        }
+
+        private static void Send<T>(GameObject target, PointerEventData data, Action<T, PointerEventData> call) where T : class
+        {
             foreach (T handler in target.GetComponents<T>())
             {
                 call(handler, data);
@@ -199,26 +203,11 @@ namespace Player
         {
             PointerEventData data = Pointer(target);
             data.pointerDrag = source;
-            foreach (IBeginDragHandler h in source.GetComponents<IBeginDragHandler>())
-            {
-                h.OnBeginDrag(data);
-            }
-            foreach (IDragHandler h in source.GetComponents<IDragHandler>())
-            {
-                h.OnDrag(data);
-            }
-            foreach (IPointerEnterHandler h in target.GetComponents<IPointerEnterHandler>())
-            {
-                h.OnPointerEnter(data);
-            }
-            foreach (IDropHandler h in target.GetComponents<IDropHandler>())
-            {
-                h.OnDrop(data);
-            }
-            foreach (IEndDragHandler h in source.GetComponents<IEndDragHandler>())
-            {
-                h.OnEndDrag(data);
-            }
+            Send<IBeginDragHandler>(source, data, (h, d) => h.OnBeginDrag(d));
+            Send<IDragHandler>(source, data, (h, d) => h.OnDrag(d));
+            Send<IPointerEnterHandler>(target, data, (h, d) => h.OnPointerEnter(d));
+            Send<IDropHandler>(target, data, (h, d) => h.OnDrop(d));
+            Send<IEndDragHandler>(source, data, (h, d) => h.OnEndDrag(d));
         }
 
         /// <summary>

@@ -16,10 +16,6 @@ namespace Tests
     {
         private static readonly string SaveAudio = Application.streamingAssetsPath + "/SaveAudio/";
 
-        public RecordingTests(Services services)
-        {
-        }
-
         /// <summary>
         /// Course 1 up to its first recording line (Introduction step 10), with the test panel open.
         /// </summary>
@@ -62,7 +58,7 @@ namespace Tests
                 float[] saved = Samples(SaveAudio + "Intro_10.wav");
                 float[] heard = Samples(microphone);
                 Assert.InRange(saved.Length, 16000 * 1.4, 16000 * 1.8);
-                Assert.All(Enumerable.Range(0, saved.Length), i => Assert.Equal(heard[i], saved[i], 3));
+                Assert.All(Enumerable.Range(0, saved.Length), i => Assert.Equal(heard[i], saved[i], 0.0005));
             }
         }
 

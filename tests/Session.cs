@@ -105,25 +105,9 @@ namespace Tests
         {
             string path = Path.Combine(Path.GetTempPath(), "take-" + Guid.NewGuid().ToString("N") + ".wav");
             int n = (int)(seconds * 16000);
-            using (BinaryWriter w = new BinaryWriter(File.Create(path)))
-            {
-                w.Write("RIFF".ToCharArray());
-                w.Write(36 + n * 2);
-                w.Write("WAVEfmt ".ToCharArray());
-                w.Write(16);
-                w.Write((short)1);
-                w.Write((short)1);
-                w.Write(16000);
-                w.Write(32000);
-                w.Write((short)2);
-                w.Write((short)16);
-                w.Write("data".ToCharArray());
-                w.Write(n * 2);
-                for (int i = 0; i < n; i++)
-                {
-                    w.Write((short)(i < toneSeconds * 16000 ? 12000 * Math.Sin(i * 2 * Math.PI * 440 / 16000) : 0));
-                }
-            }
+            AudioClip clip = AudioClip.Create("take", n, 1, 16000, false);
+            clip.SetData(Enumerable.Range(0, n).Select(i => i < toneSeconds * 16000 ? 0.37f * (float)Math.Sin(i * 2 * Math.PI * 440 / 16000) : 0f).ToArray(), 0);
+            GARRODEX.YuYin.WavUtility.SaveForWav(clip, path);
             return path;
         }
     }
