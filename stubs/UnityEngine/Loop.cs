@@ -29,7 +29,8 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>
-        /// True while a WWW, UnityWebRequest or WebSocket operation is in flight.
+        /// True while a WWW, UnityWebRequest or WebSocket operation is in flight; a WebSocket counts
+        /// until its close has been reported, closing handshake included.
         /// </summary>
         public static bool NetworkBusy
         {
@@ -37,7 +38,7 @@ namespace UnityEngine
             {
                 lock (sockets)
                 {
-                    return Volatile.Read(ref requests) > 0 || sockets.Any(s => s.readyState == WebSocketState.Connecting || s.readyState == WebSocketState.Open);
+                    return Volatile.Read(ref requests) > 0 || sockets.Count > 0;
                 }
             }
         }
