@@ -76,6 +76,30 @@ namespace Tests
         }
 
         [Fact]
+        public void HandlerUnbindingItselfSkipsNoOther()
+        {
+            EventManager manager = new EventManager();
+            List<string> calls = new List<string>();
+            Handler first = new Handler { Name = "first", Calls = calls };
+            manager.Add("code", new Unbinder { Manager = manager, Calls = calls });
+            manager.Add("code", first);
+            manager.Execute("code", 1);
+            Assert.Equal(new[] { "unbound", "first:1" }, calls);
+        }
+
+        private class Unbinder : IEventBase
+        {
+            public EventManager Manager;
+            public List<string> Calls;
+
+            public void Execute(object eventCode, params object[] message)
+            {
+                Manager.Remove(eventCode, this);
+                Calls.Add("unbound");
+            }
+        }
+
+        [Fact]
         public void NullCodeIsIgnoredByExecute()
         {
             EventManager manager = new EventManager();
@@ -213,10 +237,34 @@ namespace Tests
             Assert.Equal(9, response.OperationCode);
             Assert.Equal("ping", DictTool.GetValue(response.Parameters, 0));
 
-            // The server has closed; like NetManger's heartbeat, keep sending until the peer notices.
+            // The server has closed; the peer notices without sending anything.
             serverThread.Join();
-            Pump(peer, listener, () => listener.Seen.Contains(StatusCode.Disconnect), () => peer.Send(new OperationRequest(1)));
+            Pump(peer, listener, () => listener.Seen.Contains(StatusCode.Disconnect));
             Assert.Contains(StatusCode.Disconnect, listener.Seen);
+            Assert.False(peer.IsConnected);
+        }
+
+        [Fact]
+        public void ClientPeerReportsDisconnectForPacketThatFailsToDecode()
+        {
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            Socket client = null;
+            Thread serverThread = new Thread(() =>
+            {
+                client = server.AcceptSocket();
+                client.Send(EncodeTool.EncodePacket(new byte[] { 0, 1, 2, 3 }));
+            });
+            serverThread.Start();
+            Listener listener = new Listener();
+            ClientPeer peer = new ClientPeer(listener, ConnectionProtocol.Tcp);
+            peer.Connect("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port);
+            Pump(peer, listener, () => listener.Seen.Contains(StatusCode.Disconnect));
+            serverThread.Join();
+            client.Close();
+            server.Stop();
+            Assert.Equal(new object[] { StatusCode.Connect, StatusCode.Disconnect }, listener.Seen);
+            Assert.False(peer.IsConnected);
         }
 
         [Fact]

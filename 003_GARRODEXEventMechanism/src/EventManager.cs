@@ -38,9 +38,9 @@ namespace GARRODEX.EventMechanism
                 Debug.LogWarning("没有注册 ： " + eventCode.GetType().ToString() + "->" + eventCode);
                 return;
             }
-            List<IEventBase> lis = dict[eventCode];
-            // Handlers run in binding order; a handler that binds or unbinds the same code during
-            // this loop changes the list being walked.
+            // Handlers run in binding order over a copy of the list, so a handler that binds or
+            // unbinds the same code during this loop skips no other handler of this publish.
+            List<IEventBase> lis = new List<IEventBase>(dict[eventCode]);
             for (int i = 0; i < lis.Count; i++)
             {
                 lis[i].Execute(eventCode, message);

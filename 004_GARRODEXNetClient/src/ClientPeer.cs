@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using GARRODEX.Net.Data;
@@ -49,6 +50,10 @@ namespace GARRODEX.Net.Client
                 // Runs on a socket I/O thread, so the queues filled from here are read by Service
                 // on the host's thread.
                 int receiveCount = Socket.EndReceive(ar);
+                // Zero bytes means the server closed the connection; the closed socket makes
+                // startReceive report Disconnect.
+                if (receiveCount == 0)
+                    Socket.Close();
                 byte[] receiveData = new byte[receiveCount];
                 System.Buffer.BlockCopy(receiveBuffer, 0, receiveData, 0, receiveCount);
                 dataCache.AddRange(receiveData);
@@ -62,6 +67,13 @@ namespace GARRODEX.Net.Client
             }
             catch (System.Exception ex)
             {
+                // A reset connection or a packet that fails to decode ends the receive loop, so
+                // the socket is closed and Disconnect reported.
+                ((Socket)ar.AsyncState).Close();
+                if (ClientPeerListener != null)
+                {
+                    StatusChangeQueue.Enqueue(StatusCode.Disconnect);
+                }
             }
         }
         private void processReceive()
@@ -97,9 +109,9 @@ namespace GARRODEX.Net.Client
 
         }
 
-        private Queue<OperationResponse> ResponseQueue = new Queue<OperationResponse>();
-        private Queue<EventData> EventDataQueue = new Queue<EventData>();
-        private Queue<StatusCode> StatusChangeQueue = new Queue<StatusCode>();
+        private ConcurrentQueue<OperationResponse> ResponseQueue = new ConcurrentQueue<OperationResponse>();
+        private ConcurrentQueue<EventData> EventDataQueue = new ConcurrentQueue<EventData>();
+        private ConcurrentQueue<StatusCode> StatusChangeQueue = new ConcurrentQueue<StatusCode>();
 
         public ClientPeer(IClientPeerListener listener, ConnectionProtocol protocolType)
         {
@@ -120,6 +132,7 @@ namespace GARRODEX.Net.Client
             }
             catch (System.Exception)
             {
+                Socket?.Close();
                 if (ClientPeerListener != null)
                 {
                     StatusChangeQueue.Enqueue(StatusCode.Disconnect);
@@ -139,6 +152,7 @@ namespace GARRODEX.Net.Client
             }
             else
             {
+                Socket.Close();
                 if (ClientPeerListener != null)
                 {
                     StatusChangeQueue.Enqueue(StatusCode.Disconnect);
@@ -153,7 +167,7 @@ namespace GARRODEX.Net.Client
                 try
                 {
                     Socket.Disconnect(true);
-                    
+                    Socket.Close();
                     if (ClientPeerListener != null)
                     {
                         StatusChangeQueue.Enqueue(StatusCode.Disconnect);
@@ -161,6 +175,7 @@ namespace GARRODEX.Net.Client
                 }
                 catch (System.Exception ex)
                 {
+                    Socket?.Close();
                     if (ClientPeerListener != null)
                     {
                         StatusChangeQueue.Enqueue(StatusCode.Disconnect);
@@ -178,17 +193,15 @@ namespace GARRODEX.Net.Client
         {
             // Replies are handed on before events, so within one call a reply always reaches the
             // listener ahead of any queued event.
-            while (ResponseQueue.Count > 0)
+            while (ResponseQueue.TryDequeue(out var response))
             {
-                var response = ResponseQueue.Dequeue();
                 if (ClientPeerListener != null)
                 {
                     ClientPeerListener.OnOperationResponse(response);
                 }
             }
-            while (EventDataQueue.Count > 0)
+            while (EventDataQueue.TryDequeue(out var ev))
             {
-                var ev = EventDataQueue.Dequeue();
                 if (ClientPeerListener != null)
                 {
                     ClientPeerListener.OnEvent(ev);
@@ -196,9 +209,8 @@ namespace GARRODEX.Net.Client
             }
             // Only one status change is passed on per call, while replies and events are all
             // drained; remaining statuses wait for later calls.
-            if (StatusChangeQueue.Count>0)
+            if (StatusChangeQueue.TryDequeue(out var status))
             {
-                var status = StatusChangeQueue.Dequeue();
                 if (ClientPeerListener != null)
                 {
                     ClientPeerListener.OnStatusChanged(status);

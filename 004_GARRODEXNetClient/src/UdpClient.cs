@@ -1,9 +1,7 @@
 using System;
 using System.Threading;
-#if !UNITY_IOS
 using System.Net;
 using System.Net.Sockets;
-#endif
 namespace GARRODEX.Net.Client
 {
     public struct UDPReceiveData
@@ -50,7 +48,15 @@ namespace GARRODEX.Net.Client
 
             while (socket != null && Thread.CurrentThread.ThreadState.Equals(ThreadState.Running))
             {
-                 recvNum = socket.ReceiveFrom(buffers, ref receiveEndPoint);
+                // A closed socket or a network error ends the receive thread instead of the process.
+                try
+                {
+                    recvNum = socket.ReceiveFrom(buffers, ref receiveEndPoint);
+                }
+                catch (Exception)
+                {
+                    return;
+                }
                 if (recvNum != 0 && socket != null)
                 {
                     msgData.ip = ((IPEndPoint)receiveEndPoint).Address.ToString();
