@@ -45,6 +45,10 @@ namespace Tests
                 s.Run("type inputs_password wrong", "click btn_login");
                 s.Until(() => Session.Active("YongHuMingCuoWu"));
                 Assert.Equal("Login", s.Scene);
+                Session.Object("YongHuMingCuoWu").SetActive(false);
+                s.Run("type inputs_name dradatia", "click btn_login");
+                s.Until(() => Session.Active("YongHuMingCuoWu"));
+                Assert.Equal("Login", s.Scene);
             }
         }
 

@@ -54,6 +54,7 @@ namespace Tests
                 Assert.Contains("NV_02: SitDown=False StandUp=True", screens["1:10"]);
                 Assert.Contains("AudioLoadAndPlay: playing=1-26", screens["1:10"]);
                 Assert.Contains("NV_02: SitDown=True StandUp=False", screens["1:15"]);
+                Assert.Contains("NV_03: StandUp=True SitDown=False", screens["3:5"]);
                 Assert.Contains("Basketball_answer04: text=\"\"", screens["0:26"]);
                 Assert.Contains("AudioLoadAndPlay: playing=1-41-You’re welcome", screens["2:8"]);
                 Assert.Contains("PPT: sprite=PPT21", screens["4:9"]);

@@ -108,6 +108,10 @@ namespace Tests
                 s.Shell.Wait(1);
                 s.Run("click btnEnd");
                 s.Until(() => Log(s).Contains("听到 1.0 秒语音"));
+                s.Shell.Wait(0.5f);
+                string dictated = Log(s);
+                s.Shell.Wait(0.5f);
+                Assert.Equal(dictated, Log(s));
                 s.Run("click btnResetRecord");
                 s.Shell.Wait(1);
                 s.Run("click btnEnd");

@@ -33,8 +33,6 @@ namespace Tests
                 s.Run("drag Option1 Slot1");
                 Assert.Contains("sprite=watching", s.Line("Slot1/Receive"));
                 Assert.Contains("color=RGBA(0.500, 0.500, 0.500, 1.000)", s.Line("Option1"));
-                Session.Object("Slots").SetActive(false);
-                Session.Object("Slots").SetActive(true);
                 s.Run("click Slot1/Close");
                 Assert.DoesNotContain("sprite=", s.Line("Slot1/Receive"));
                 Assert.DoesNotContain("color=", s.Line("Option1"));
@@ -57,7 +55,7 @@ namespace Tests
             {
                 s.Run("drag SortItems/library SortSlots/playground");
                 Assert.DoesNotContain("color=", s.Line("SortSlots/playground") ?? string.Empty);
-                s.Run("drag SortItems/library SortSlots/library");
+                s.Run("drag SortItems/library SortSlots/library", "exit SortSlots/library");
                 Assert.Contains("sprite=library color=RGBA(0.000, 1.000, 0.000, 1.000)", s.Line("SortSlots/library"));
                 Assert.False(Session.Object("library").GetComponent<Button>().interactable);
             }

@@ -22,6 +22,12 @@ public class Dialogues : MonoBehaviour
     [SerializeField]
     private Text recordDialog;
 
+    /// <summary>
+    /// Joins the six fields of a dialogue entry; XML text cannot hold this control character, so
+    /// no field's own text shifts the fields after it.
+    /// </summary>
+    const char FieldSeparator = '\u001F';
+
     List<string> dialogues_list;
     int dialogue_index;
     int dialogue_count;
@@ -83,9 +89,8 @@ public class Dialogues : MonoBehaviour
     {
         dialogue_index = index;
         Global.step = dialogue_index;
-        // Each entry holds six comma-joined fields, so a comma inside any field shifts the fields
-        // after it.
-        string[] role_pack = dialogues_list[index].Split(',');
+        // Each entry holds six fields joined by FieldSeparator, which no field's text contains.
+        string[] role_pack = dialogues_list[index].Split(FieldSeparator);
         role = role_pack[0];
         role_detail = role_pack[1];
         role_content = role_pack[2];
@@ -174,7 +179,7 @@ public class Dialogues : MonoBehaviour
         WWW www_jpg = new WWW(Application.streamingAssetsPath + "/PPT/PPT1.png");
         yield return www_jpg;
 
-        Sprite mSprite = Sprite.Create(www_jpg.texture, new Rect(), new Vector2());
+        Sprite mSprite = Sprite.Create(www_jpg.texture, new Rect(0, 0, www_jpg.texture.width, www_jpg.texture.height), new Vector2(0.5f, 0.5f));
         print(mSprite.name + "````````");
         IntroductionManager.instance.ppt.sprite = mSprite;
 
@@ -292,10 +297,11 @@ public class Dialogues : MonoBehaviour
         xmlDoc.LoadXml(www.text);
         foreach (XmlElement elements in xmlDoc.SelectSingleNode("dialogues").ChildNodes)
         {
-            // Each child must have at least six child nodes; they are joined in order into one
-            // comma-separated entry.
-            dialogues_list.Add(elements.ChildNodes.Item(0).InnerText + ',' + elements.ChildNodes.Item(1).InnerText + ',' + elements.ChildNodes.Item(2).InnerText + ',' + elements.ChildNodes.Item(3).InnerText + ',' + elements.ChildNodes.Item(4).InnerText + ',' + elements.ChildNodes.Item(5).InnerText);
+            // Each child must have at least six child nodes; they are joined in order with
+            // FieldSeparator into one entry.
+            dialogues_list.Add(elements.ChildNodes.Item(0).InnerText + FieldSeparator + elements.ChildNodes.Item(1).InnerText + FieldSeparator + elements.ChildNodes.Item(2).InnerText + FieldSeparator + elements.ChildNodes.Item(3).InnerText + FieldSeparator + elements.ChildNodes.Item(4).InnerText + FieldSeparator + elements.ChildNodes.Item(5).InnerText);
         }
+        www.Dispose();
         dialogue_count = dialogues_list.Count;
         // Handling begins at the first entry as soon as the file is parsed.
         dialogues_handle(0);

@@ -59,6 +59,7 @@ public class DropMe2 : MonoBehaviour, IDropHandler, IEventSystemHandler, IPointe
                 receivingImage.overrideSprite = dropSprite;
                 receivingImage.color = Color.white;
                 orginImage.color = Color.gray;
+                setCloseButton();
             }
         }
         else

@@ -51,6 +51,7 @@ public class IntroductionManager : MonoEvent
             Sprite sprite = Sprite.Create(texture2D, new Rect(0, 0, 960, 720), new Vector2(0.5f, 0.5f));
             ppt.sprite = sprite;
         }
+        www.Dispose();
     }
     public void IntroductionStep()
     {

@@ -8,7 +8,7 @@ public class LoadStreamingAssets : MonoBehaviour
     /// <summary>
     /// All answer audio comes from this one folder. Callers pass only the file name without ".wav".
     /// </summary>
-    private string sBGMusicPath = Application.streamingAssetsPath + "/Course2/"; //背景音乐路径
+    private string sBGMusicPath => Application.streamingAssetsPath + "/Course2/"; //背景音乐路径
     /// <summary>
     /// 加载图片，这里需要串程参数
     /// </summary>
@@ -66,5 +66,6 @@ public class LoadStreamingAssets : MonoBehaviour
             _audioSource.clip = _audioClip;
             _audioSource.Play();
         }
+        _unityWebRequest.Dispose();
     }
 }

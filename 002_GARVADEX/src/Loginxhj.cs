@@ -69,10 +69,6 @@ public class Loginxhj : MonoEvent
 
     public IEnumerator SignRequest()
     {
-        if (inputs_name.text == "dradatia" || inputs_name.text == "garrodex")
-        {
-            test();
-        }
         WWWForm form = new WWWForm();
         form.AddField("uName", inputs_name.text);
         form.AddField("uPwd", inputs_password.text);
@@ -89,7 +85,7 @@ public class Loginxhj : MonoEvent
 
         Debug.Log("Error：" + www.error);
         Debug.Log(www.downloadHandler.text);
-        if (www.isNetworkError)
+        if (www.isNetworkError || www.isHttpError)
         {
             Debug.Log("Error：" + www.error);
         }
@@ -109,7 +105,7 @@ public class Loginxhj : MonoEvent
         {
             YongHuMingCuoWu.SetActive(true);
         }
-        
+        www.Dispose();
     }
     #region base64解密
 

@@ -62,6 +62,8 @@ public class SelectFileLog
         }
 
         SHGetPathFromIDList(pidlPtr, charArr);
+        // The shell allocates the item ID list; it is freed once the path is read.
+        Marshal.FreeCoTaskMem(pidlPtr);
         string fullPath = new string(charArr);
         // The native call writes a NUL-terminated path, and everything from the first NUL on is
         // cut. If nothing was written, the result is an empty string.

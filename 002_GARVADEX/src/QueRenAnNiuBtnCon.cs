@@ -385,9 +385,9 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 45:
 
                 yield return new WaitForSeconds(0.5f);
-                // Dims Practice and lights Production. The stage chart moves forward only at steps
-                // 4, 35 and 45.
-                LiuChengTu4.color = new Color(255, 255, 255, 128f / 255f);
+                // Dims Consolidation and lights Production. The stage chart moves forward only at
+                // steps 4, 35 and 45.
+                LiuChengTu3.color = new Color(255, 255, 255, 128f / 255f);
                 LiuChengTu5.color = new Color(255, 255, 255, 1f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course21", PPT));
 
@@ -399,15 +399,15 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
 
             case 47:
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student3, 3f, "71", false));
-                // Most waits follow the answer time plus 3 s rule, so the two students take turns
-                // without overlapping.
+                // Each wait is the answer time plus 3 s, so the two students take turns without
+                // overlapping.
                 yield return new WaitForSeconds(6);
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student4, 3f, "72", false));
                 yield return new WaitForSeconds(6);
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student3, 4f, "73", false));
                 yield return new WaitForSeconds(7);
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student4, 4f, "74", false));
-                yield return new WaitForSeconds(6);
+                yield return new WaitForSeconds(7);
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student3, 3f, "75", false));
                 yield return new WaitForSeconds(6);
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student4, 4f, "76", false));

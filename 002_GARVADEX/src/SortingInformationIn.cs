@@ -53,8 +53,9 @@ public class SortingInformationIn : MonoBehaviour, IDropHandler, IPointerEnterHa
             image.sprite = sortingInformation.sprite.sprite;
             sortingInformation.GetComponent<Button>().interactable=false;
             sortingInformation.sprite = null;
-            // With raycasts off, the slot gets no further enter, exit or drop events, so it stays
-            // green.
+            // With raycasts off, the slot gets no further enter or drop events, and isRight keeps
+            // the exit that follows from resetting the colour, so it stays green.
+            isRight = true;
             image.raycastTarget = false;
         }
     }

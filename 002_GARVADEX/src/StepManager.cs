@@ -213,7 +213,7 @@ public class StepManager : MonoEvent
                 break;
             case 5:
                 animatorNV_03.SetBool("StandUp", true);
-                animatorNV_03.SetBool("SitDown", true);
+                animatorNV_03.SetBool("SitDown", false);
                 // Line 1-44 starts one second after this step, once the stand-up has begun.
                 StartCoroutine(WaitTimeAudio(1f));
                 StartCoroutine(WaitTime(animatorNV_03,4f));

@@ -72,6 +72,10 @@ public class TestRecord : MonoEvent
                     XunFeiOperationTool.Instance.Send(new XunFeiOperationItem
                     {
                         AudioClip = clip,
+                        EndCallBack = (data) => {
+                            IsSend = false;
+                            SetTXT(data != null ? data + "\n\n" : "data is null\n\n");
+                        },
                         XunFeiOperationType = XunFeiOperationType.AudioToText,
                     });
                     return;
@@ -181,9 +185,8 @@ public class TestRecord : MonoEvent
     {
         Debug.Log("保存语音");
         string FilePath = Application.streamingAssetsPath + "/" + "SaveAudio" + "/";
-        // Always names the file 1.wav and saves whatever clip the audio source holds. Dictation
-        // never sets that clip.
-        WavUtility.SaveForWav(audioSource.clip, FilePath + "1.wav");
+        // Always names the file 1.wav and saves the latest recording, dictation included.
+        WavUtility.SaveForWav(audioClip, FilePath + "1.wav");
         Debug.Log(FilePath + "1.wav");
         PromptPanelMsg msg = new PromptPanelMsg();
         msg.SetData("保存录音成功" + FilePath,()=> {

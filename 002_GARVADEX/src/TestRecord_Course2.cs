@@ -85,8 +85,8 @@ public class TestRecord_Course2 : MonoEvent
     public void SaveAudio()
     {
         Debug.Log("保存语音");
-        // Checks audioSource.clip, which is set only when a take produces a clip.
-        if (audioSource.clip == null)
+        // Checks audioClip, which each take clears and sets only when it produces a clip.
+        if (audioClip == null)
         {
             PromptPanelMsg promptPanelMsg = new PromptPanelMsg();
             promptPanelMsg.SetData("此片段无录音或录音时间较短",
@@ -138,7 +138,7 @@ public class TestRecord_Course2 : MonoEvent
 
     public void PlayAudio()
     {
-        if (audioSource.clip == null)
+        if (audioClip == null)
         {
             PromptPanelMsg promptPanelMsg = new PromptPanelMsg();
             promptPanelMsg.SetData("此片段无录音或录音时间较短",

@@ -105,7 +105,7 @@ namespace UnityEngine
     /// <summary>
     /// A download (or form post); coroutines yield it until done.
     /// </summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         private readonly Transfer transfer;
         private readonly string url;
@@ -168,6 +168,14 @@ namespace UnityEngine
         {
             transfer.Load(tex, url);
         }
+
+        /// <summary>
+        /// Drops the downloaded bytes.
+        /// </summary>
+        public void Dispose()
+        {
+            transfer.bytes = null;
+        }
     }
 
     /// <summary>
@@ -225,7 +233,7 @@ namespace UnityEngine.Networking
     /// <summary>
     /// An HTTP (or local file) request, sent on SendWebRequest.
     /// </summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private readonly string url;
         private readonly WWWForm form;
@@ -306,6 +314,17 @@ namespace UnityEngine.Networking
         public long responseCode
         {
             get { return Finished?.responseCode ?? 0; }
+        }
+
+        /// <summary>
+        /// Drops the downloaded bytes; a received clip stays with whoever took it.
+        /// </summary>
+        public void Dispose()
+        {
+            if (downloadHandler.transfer != null)
+            {
+                downloadHandler.transfer.bytes = null;
+            }
         }
     }
 
