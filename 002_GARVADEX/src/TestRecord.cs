@@ -185,7 +185,13 @@ public class TestRecord : MonoEvent
     {
         Debug.Log("保存语音");
         string FilePath = Application.streamingAssetsPath + "/" + "SaveAudio" + "/";
-        // Always names the file 1.wav and saves the latest recording, dictation included.
+        // Always names the file 1.wav and saves the latest recording, dictation included; without
+        // one nothing is saved and no success is shown.
+        if (audioClip == null)
+        {
+            SetTXT("clip is null\n\n");
+            return;
+        }
         WavUtility.SaveForWav(audioClip, FilePath + "1.wav");
         Debug.Log(FilePath + "1.wav");
         PromptPanelMsg msg = new PromptPanelMsg();
