@@ -188,12 +188,11 @@ namespace Tests
             }
         }
 
-        private static void Pump(ClientPeer peer, Listener listener, Func<bool> done, Action each = null)
+        private static void Pump(ClientPeer peer, Func<bool> done)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < 10000)
             {
-                each?.Invoke();
                 peer.Service();
                 Thread.Sleep(20);
             }
@@ -228,18 +227,18 @@ namespace Tests
             Listener listener = new Listener();
             ClientPeer peer = new ClientPeer(listener, ConnectionProtocol.Tcp);
             peer.Connect("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port);
-            Pump(peer, listener, () => listener.Seen.Contains(StatusCode.Connect));
+            Pump(peer, () => listener.Seen.Contains(StatusCode.Connect));
             Assert.Equal(new object[] { StatusCode.Connect }, listener.Seen);
 
             peer.Send(new OperationRequest(9, new Dictionary<byte, object> { { 0, "ping" } }));
-            Pump(peer, listener, () => listener.Seen.Count > 1);
+            Pump(peer, () => listener.Seen.Count > 1);
             OperationResponse response = Assert.IsType<OperationResponse>(listener.Seen[1]);
             Assert.Equal(9, response.OperationCode);
             Assert.Equal("ping", DictTool.GetValue(response.Parameters, 0));
 
             // The server has closed; the peer notices without sending anything.
             serverThread.Join();
-            Pump(peer, listener, () => listener.Seen.Contains(StatusCode.Disconnect));
+            Pump(peer, () => listener.Seen.Contains(StatusCode.Disconnect));
             Assert.Contains(StatusCode.Disconnect, listener.Seen);
             Assert.False(peer.IsConnected);
         }
@@ -259,7 +258,7 @@ namespace Tests
             Listener listener = new Listener();
             ClientPeer peer = new ClientPeer(listener, ConnectionProtocol.Tcp);
             peer.Connect("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port);
-            Pump(peer, listener, () => listener.Seen.Contains(StatusCode.Disconnect));
+            Pump(peer, () => listener.Seen.Contains(StatusCode.Disconnect));
             serverThread.Join();
             client.Close();
             server.Stop();
