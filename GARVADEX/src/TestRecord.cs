@@ -49,7 +49,7 @@ public class TestRecord : MonoEvent
         RecordMgr.Instance.IsWebGL = IsWebGL;
         // Installs this file's socket implementation as the shared manager before any request is
         // sent.
-        WebScoketMgr.Instance = new WebScoketManager();
+        WebSocketMgr.Instance = new WebSocketManager();
 
 
         btnClear.onClick.AddListener(() => {
@@ -241,18 +241,18 @@ public class TestRecord : MonoEvent
 }
 
 /// <summary>
-/// Adapts UnityWebSocket to WebScoketMgr. Events are logged and forwarded to the base callbacks,
+/// Adapts UnityWebSocket to WebSocketMgr. Events are logged and forwarded to the base callbacks,
 /// and received text is queued in message.
 /// </summary>
-public class WebScoketManager : WebScoketMgr
+public class WebSocketManager : WebSocketMgr
 {
     public WebSocket webSocket;
 
     /// <summary>
-    /// 打开WebScoket
+    /// 打开WebSocket
     /// </summary>
     /// <param name="url"></param>
-    public override void OpenWebScoket(string url)
+    public override void OpenWebSocket(string url)
     {
         webSocket = new WebSocket(url); 
         // Handlers are attached before Connect so no event arrives unhandled.
@@ -284,7 +284,7 @@ public class WebScoketManager : WebScoketMgr
     {
         Debug.Log(string.Format("-WebSocket closed! {0}", e.Code));
         // On close or error all handlers are removed and the socket is dropped. Send then does
-        // nothing until OpenWebScoket runs again.
+        // nothing until OpenWebSocket runs again.
         webSocket.onOpen -= OnOpen;
         webSocket.onClose -= OnClose;
         webSocket.onMessage -= OnMessage;

@@ -21,7 +21,7 @@ public class TestRecord_Course2 : MonoEvent
     private double score;
     private void Start()
     {
-        WebScoketMgr.Instance = new WebScoketManager();
+        WebSocketMgr.Instance = new WebSocketManager();
         btnPingCe.onClick.AddListener(() =>
         {
             // Each press starts a new 180-second take. A null clip means nothing was recorded, and

@@ -36,7 +36,7 @@ namespace GARRODEX.YuYin
 
     /// <summary>
     /// Sends recordings to the speech service at the URL in StreamingAssets/XunFeiURL.txt, through
-    /// WebScoketMgr.Instance. Wire format, one request per connection: a text frame
+    /// WebSocketMgr.Instance. Wire format, one request per connection: a text frame
     /// {"type":"&lt;XunFeiOperationType&gt;","text":"&lt;Text&gt;"}; the clip as 16 kHz 16-bit mono
     /// little-endian PCM in binary frames of 1280 bytes (40 ms); a text frame "end". The service
     /// answers one text frame: the xml_result document for the scoring types, the recognised
@@ -70,7 +70,7 @@ namespace GARRODEX.YuYin
             {
                 url = line;
             }
-            WebScoketMgr socket = WebScoketMgr.Instance;
+            WebSocketMgr socket = WebSocketMgr.Instance;
             current = item;
             Process = "连接中";
             socket.message.Clear();
@@ -78,10 +78,10 @@ namespace GARRODEX.YuYin
             socket.onMessage = () => Answer(socket, item);
             socket.onClose = () => Finish(item, null, "连接已关闭");
             socket.onError = () => Finish(item, null, "连接出错");
-            socket.OpenWebScoket(url);
+            socket.OpenWebSocket(url);
         }
 
-        private void SendItem(WebScoketMgr socket, XunFeiOperationItem item)
+        private void SendItem(WebSocketMgr socket, XunFeiOperationItem item)
         {
             Process = "发送中";
             JsonData header = new JsonData();
@@ -99,7 +99,7 @@ namespace GARRODEX.YuYin
             Process = "等待结果";
         }
 
-        private void Answer(WebScoketMgr socket, XunFeiOperationItem item)
+        private void Answer(WebSocketMgr socket, XunFeiOperationItem item)
         {
             if (current != item)
             {

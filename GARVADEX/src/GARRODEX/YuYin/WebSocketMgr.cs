@@ -8,12 +8,12 @@ namespace GARRODEX.YuYin
     /// Instance before any request is sent; the implementation raises the callbacks and queues
     /// each received text in message before onMessage runs.
     /// </summary>
-    public abstract class WebScoketMgr
+    public abstract class WebSocketMgr
     {
         /// <summary>
         /// The shared socket, set by the scene that sends speech requests.
         /// </summary>
-        public static WebScoketMgr Instance;
+        public static WebSocketMgr Instance;
 
         /// <summary>
         /// Raised when the connection opens.
@@ -43,7 +43,7 @@ namespace GARRODEX.YuYin
         /// <summary>
         /// Opens a connection to url.
         /// </summary>
-        public abstract void OpenWebScoket(string url);
+        public abstract void OpenWebSocket(string url);
 
         /// <summary>
         /// Closes the connection.
