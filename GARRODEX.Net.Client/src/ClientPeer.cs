@@ -39,7 +39,7 @@ namespace GARRODEX.Net.Client
                 return;
             }
 
-            Socket.BeginReceive(receiveBuffer, 0, 1024, SocketFlags.None, receiveCallBack, Socket);
+            Socket.BeginReceive(receiveBuffer, 0, receiveBuffer.Length, SocketFlags.None, receiveCallBack, Socket);
         }
         List<byte> dataCache = new List<byte>();
         bool isProcessReceive = false;

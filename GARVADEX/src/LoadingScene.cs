@@ -15,7 +15,7 @@ public class LoadingScene : AsyncLoadScene
     {
         slider.value = value;
         // Expects a 0..1 fraction; for example, 0.456 displays as "45.6%".
-        txtShow.text = (value / 1f * 100).ToString("F1") + "%";
+        txtShow.text = (value * 100).ToString("F1") + "%";
     }
 
     protected override void SetLoadingImg(string loadingImgName)

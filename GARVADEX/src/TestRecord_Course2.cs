@@ -44,7 +44,6 @@ public class TestRecord_Course2 : MonoEvent
                         // While IsSend is true, Update shows the scoring progress each frame; the
                         // result callback clears it.
                         IsSend = true;
-                        Text text = PingCeYuanWen;
                         // The text sent to be scored is taken from PingCeYuanWen at the moment of
                         // sending.
                         XunFeiOperationTool.Instance.Send(new XunFeiOperationItem()
@@ -67,7 +66,7 @@ public class TestRecord_Course2 : MonoEvent
                                 }
                             }),
                             XunFeiOperationType = XunFeiOperationType.Youle,
-                            Text = text.text
+                            Text = PingCeYuanWen.text
                         });
                     }
                     else
