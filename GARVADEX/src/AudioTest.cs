@@ -20,7 +20,7 @@ public class AudioTest : MonoBehaviour
     /// <summary>
     /// Writes the clip to filepath as a WAV file through WavUtility.
     /// </summary>
-    private void AudioText(AudioClip audioClip,string filepath)
+    private void SaveAudio(AudioClip audioClip,string filepath)
     {
         WavUtility.SaveForWav(audioClip,filepath);
     }

@@ -40,7 +40,7 @@ public class Dialogues : MonoBehaviour
     string role_step;
 
     System.Action action_LeadIn01;
-    System.Action nestStep;
+    System.Action nextStep;
 
     string data;
 
@@ -50,10 +50,10 @@ public class Dialogues : MonoBehaviour
     }
     private void Start()
     {
-        stepBut.onClick.AddListener(NestStep);
+        stepBut.onClick.AddListener(NextStep);
 
         action_LeadIn01 = LeadIn_Step01;
-        nestStep = NestStep;
+        nextStep = NextStep;
 
         StepReadXML();
 
@@ -98,8 +98,8 @@ public class Dialogues : MonoBehaviour
         role_animation = role_pack[4];
         role_step = role_pack[5];
 
-        roleName.GetComponent<Text>().text = role + ":";
-        recordDialog.GetComponent<Text>().text = role_detail;
+        roleName.text = role + ":";
+        recordDialog.text = role_detail;
 
 
         Voiceover(role, role_detail, role_step);
@@ -113,7 +113,7 @@ public class Dialogues : MonoBehaviour
             // Voiceover text must contain an underscore; the hint shows the part after the first
             // one, and continuing from the hint moves to the next step.
             string tip = role_detail.Split('_')[1];
-            GARVADEX.HintPanel.instance.HintPanelMsg(tip, nestStep, null, "系统提示");
+            GARVADEX.HintPanel.instance.HintPanelMsg(tip, nextStep, null, "系统提示");
         }
         else if (role == "SceneChange")
         {
@@ -183,10 +183,10 @@ public class Dialogues : MonoBehaviour
         print(mSprite.name + "````````");
         IntroductionManager.instance.ppt.sprite = mSprite;
 
-        NestStep();
+        NextStep();
     }
 
-    public void NestStep()
+    public void NextStep()
     {
         // The index is advanced before the bounds check, so once past the end it stays past the
         // end.

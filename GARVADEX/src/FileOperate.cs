@@ -18,11 +18,11 @@ public class FileOperate
         for (int i = 1; i < strPathArray.Length; i++)
         {
             strTotal = strTotal + "/" + strPathArray[i];
-            CreateFile(strTotal);
+            CreateFolder(strTotal);
         }
     }
 
-    private static void CreateFile(string path)
+    private static void CreateFolder(string path)
     {
         Debug.Log(path);
         if (Directory.Exists(path) == false)

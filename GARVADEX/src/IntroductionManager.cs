@@ -188,6 +188,6 @@ public class IntroductionManager : MonoEvent
     IEnumerator WaitTime()
     {
         yield return new WaitForSeconds(0.5f);
-        Dialogues.instance.NestStep();
+        Dialogues.instance.NextStep();
     }
 }

@@ -86,7 +86,7 @@ public class JieShuLuRuBtnCon : MonoBehaviour
         switch (YuYinEndindex)
         {
             case 1:
-                promptPanelCon.PromtFun("系统提示", "Ask some students to show the answer");
+                promptPanelCon.PromptFun("系统提示", "Ask some students to show the answer");
                 break;
             case 2:
                 StartCoroutine(loadStreamingAssets.IEAudioLoad("1",audioSource));
@@ -97,19 +97,19 @@ public class JieShuLuRuBtnCon : MonoBehaviour
                 yield return new WaitForSeconds(7f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course4", PPT));
                 yield return new WaitForSeconds(5f);
-                promptPanelCon.PromtFun("系统提示", "Comment");
+                promptPanelCon.PromptFun("系统提示", "Comment");
                 break;
             case 3:
                 StartCoroutine(loadStreamingAssets.loadTexture("Course7", PPT));
-                promptPanelCon.PromtFun("系统提示", "Introduce the new expressions");
+                promptPanelCon.PromptFun("系统提示", "Introduce the new expressions");
                 break;
             case 4:
                 StartCoroutine(loadStreamingAssets.IEAudioLoad("2", audioSource));
                 yield return new WaitForSeconds(4f);
-                promptPanelCon.PromtFun("系统提示", "Comment");
+                promptPanelCon.PromptFun("系统提示", "Comment");
                 break;
             case 5:
-                promptPanelCon.PromtFun("系统提示", "Ask some students to show");
+                promptPanelCon.PromptFun("系统提示", "Ask some students to show");
                 break;
             case 6:
                 // Each handler passes its own button and the next one, chaining S1 through S4; S4
@@ -150,7 +150,7 @@ public class JieShuLuRuBtnCon : MonoBehaviour
 
                 // Steps 9, 10 and 11 each call one student, so three more clicks follow this
                 // prompt.
-                promptPanelCon.PromtFun("系统提示", "Choose 3 students to answer the questions.");
+                promptPanelCon.PromptFun("系统提示", "Choose 3 students to answer the questions.");
                 break;
             case 9:
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student1, 3f, "11", true));
@@ -172,10 +172,10 @@ public class JieShuLuRuBtnCon : MonoBehaviour
             case 13:
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student2, 3f, "15", false));
                 yield return new WaitForSeconds(6f);
-                promptPanelCon.PromtFun("系统提示", "Comment (Explain the sentence pattern)");
+                promptPanelCon.PromptFun("系统提示", "Comment (Explain the sentence pattern)");
                 break;
             case 14:
-                promptPanelCon.PromtFun("系统提示", "Ask students to show their dialogues.");
+                promptPanelCon.PromptFun("系统提示", "Ask students to show their dialogues.");
                 break;
             case 15:
                 // A value of 1 or 2 plays lines 20–25 with students 1 and 2, and 3 plays 26–31
@@ -228,17 +228,17 @@ public class JieShuLuRuBtnCon : MonoBehaviour
                 yield return new WaitForSeconds(6f);
                 StartCoroutine(loadStreamingAssets.IEAudioLoad("43", audioSource));
                 yield return new WaitForSeconds(4f);
-                promptPanelCon.PromtFun("系统提示", "Comment");
+                promptPanelCon.PromptFun("系统提示", "Comment");
                 break;
             case 17:
-                promptPanelCon.PromtFun("系统提示", "Ask some students to show the answers.");
+                promptPanelCon.PromptFun("系统提示", "Ask some students to show the answers.");
                 break;
             case 18:
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student1, 3f, "44", true));
 
                 break;
             case 19:
-                promptPanelCon.PromtFun("系统提示", "Ask some students to show the answers.");
+                promptPanelCon.PromptFun("系统提示", "Ask some students to show the answers.");
                 break;
             case 20:
 
@@ -251,7 +251,7 @@ public class JieShuLuRuBtnCon : MonoBehaviour
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student4, 3f, "50",true));
                 break;
             case 21:
-                promptPanelCon.PromtFun("系统提示", "Ask students to act out the dialogue on the platform");
+                promptPanelCon.PromptFun("系统提示", "Ask students to act out the dialogue on the platform");
                 break;
             case 22:
                 // Each wait here is the float argument plus 3 s, e.g. 10f then 13 s.
@@ -272,7 +272,7 @@ public class JieShuLuRuBtnCon : MonoBehaviour
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student2, 3f, "58", true));
                 break;
             case 23:
-                promptPanelCon.PromtFun("系统提示", "Ask students to show the answers");
+                promptPanelCon.PromptFun("系统提示", "Ask students to show the answers");
                 break;
             case 24:
                 StartCoroutine(loadStreamingAssets.loadTexture("Course20", PPT));
@@ -280,10 +280,10 @@ public class JieShuLuRuBtnCon : MonoBehaviour
                 // Background_Practice.
                 LiuChengTu3.color = new Color(255, 255, 255, 128 / 255f);
                 LiuChengTu4.color = new Color(255, 255, 255, 255 / 255f);
-                promptPanelCon.PromtFun("系统提示", "Lead students to finish the task.");
+                promptPanelCon.PromptFun("系统提示", "Lead students to finish the task.");
                 break;
             case 25:
-                promptPanelCon.PromtFun("系统提示", "Ask students to show the answers.");
+                promptPanelCon.PromptFun("系统提示", "Ask students to show the answers.");
                 break;
             case 26:
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student1, 4f, "61", false));
@@ -308,7 +308,7 @@ public class JieShuLuRuBtnCon : MonoBehaviour
                 StartCoroutine(studentUpBtn.XueShengHuiDaWenTi(student1, 4f, "70", true));
                 break;
             case 28:
-                promptPanelCon.PromtFun("系统提示", "Ask students to show the answers.");
+                promptPanelCon.PromptFun("系统提示", "Ask students to show the answers.");
                 break;
             case 29:
 
@@ -320,7 +320,7 @@ public class JieShuLuRuBtnCon : MonoBehaviour
                 break;
             case 30:
                 
-                promptPanelCon.PromtFun("系统提示", "After class");
+                promptPanelCon.PromptFun("系统提示", "After class");
 
                 break;
             case 31:

@@ -9,9 +9,9 @@ public static class JsonToObject
     /// <summary>
     /// content must be a JSON array. Each element maps to T, and order is kept.
     /// </summary>
-    public static List<T> JsonToObject_ByJsonContent<T>(string conntent)
+    public static List<T> JsonToObject_ByJsonContent<T>(string content)
     {
-        T[] obj = JsonMapper.ToObject<T[]>(conntent);
+        T[] obj = JsonMapper.ToObject<T[]>(content);
         List<T> list = new List<T>();
         for (int i = 0; i < obj.Length; i++)
         {

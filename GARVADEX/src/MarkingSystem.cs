@@ -10,13 +10,13 @@ using GARRODEX.Scene;
 
 public class MarkingSystem : MonoBehaviour
 {
-    int num;
+    int score;
     public Text ZongFen;
 
     void Awake()
     {
-        num = UnityEngine.Random.Range(70, 90);
-        ZongFen.text = "完成实训！你当前总分为" + num.ToString() + "分";
+        score = UnityEngine.Random.Range(70, 90);
+        ZongFen.text = "完成实训！你当前总分为" + score.ToString() + "分";
     }
 
     public void Complete()
@@ -38,7 +38,7 @@ public class MarkingSystem : MonoBehaviour
         form.AddField("zipFile", "");
         form.AddField("recordNo", "");
         form.AddField("softCode", MyClassIP.VR_NAME);
-        form.AddField("sysScore", num.ToString());
+        form.AddField("sysScore", score.ToString());
         form.AddField("keyScore", "");
         form.AddField("selfScore", "");
         form.AddField("sceneIndex", "2");

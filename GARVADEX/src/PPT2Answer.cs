@@ -46,10 +46,10 @@ public class PPT2Answer : MonoBehaviour
     public void RandomPPT2Answer()
     {
         SaveRecording.instance.CloseRecordingPanel();
-        // With int arguments, Random.Range excludes the upper bound, so temp2 is always 1 or 2.
-        float temp2 = UnityEngine.Random.Range(1, 3);
+        // With int arguments, Random.Range excludes the upper bound, so version is always 1 or 2.
+        int version = UnityEngine.Random.Range(1, 3);
 
-        if (temp2 == 1)
+        if (version == 1)
         {
             AudioLoadAndPlay.instance.ResLoad("1-1-watchingshopingmakingbegining");
             // The delays in seconds show each answer word in turn while the chosen audio plays.
@@ -59,7 +59,7 @@ public class PPT2Answer : MonoBehaviour
             StartCoroutine(WaitTimeAn(beginAnswer, "begining", 18));
             pptAnswer.SetActive(true);
         }
-        else if (temp2 == 2)
+        else if (version == 2)
         {
             AudioLoadAndPlay.instance.ResLoad("1-2-watchingshoppingmakeingbeginning");
             StartCoroutine(WaitTimeAn(watchAnswer, "watching", 2));
@@ -77,13 +77,13 @@ public class PPT2Answer : MonoBehaviour
         pptAnswer.SetActive(false);
     }
 
-    IEnumerator WaitTimeAn(TextMesh answer, string contant, float time)
+    IEnumerator WaitTimeAn(TextMesh answer, string content, float time)
     {
         // Coroutines started here are not stopped by ClosePPTAnswer, so words still due can appear
         // after the panel is closed.
         yield return new WaitForSeconds(time);
         answer.gameObject.SetActive(true);
-        answer.text = contant;
+        answer.text = content;
 
     }
 }

@@ -32,7 +32,7 @@ public class PromptPanelCon : MonoBehaviour
     /// </summary>
     /// <param name="_txtTitle">弹框Title</param>
     /// <param name="_txtContent">弹框内容</param>
-    public void PromtFun(string _txtTitle, string _txtContent)
+    public void PromptFun(string _txtTitle, string _txtContent)
     {
         // The mask is shown together with the panel, so the scene behind is covered until Yes is
         // pressed.
@@ -46,7 +46,7 @@ public class PromptPanelCon : MonoBehaviour
         btnYes.onClick.AddListener(() =>
         {
             TanKuangImage.SetActive(false);
-            // Sets the position instantly, so the next PromtFun slides it up again from y -900.
+            // Sets the position instantly, so the next PromptFun slides it up again from y -900.
             promptPanel.localPosition = new Vector3(0f, -900, 0f);
         });
     }

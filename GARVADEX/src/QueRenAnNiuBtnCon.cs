@@ -94,7 +94,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
         StartCoroutine(loadStreamingAssets.loadTexture("Course1", PPT));
 
         //提示弹框
-        promptPanelCon.PromtFun("系统提示", "Lead-in");
+        promptPanelCon.PromptFun("系统提示", "Lead-in");
 
         // The counter is raised before the coroutine starts, so each run reads its own step
         // number. An earlier step's coroutine is not stopped, so a quick second press runs both at
@@ -123,7 +123,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 1:
                 StartCoroutine(loadStreamingAssets.loadTexture("Course2", PPT));
 
-                promptPanelCon.PromtFun("系统提示", "Lead students to talk about some sports in daily life");
+                promptPanelCon.PromptFun("系统提示", "Lead students to talk about some sports in daily life");
                 break;
             case 2:
                 YuYinLuRu.gameObject.SetActive(true);
@@ -141,7 +141,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
                 // appear.
                 yield return new WaitForSeconds(0.3f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course5", PPT));
-                promptPanelCon.PromtFun("系统提示", "Introduce the new words about sports");
+                promptPanelCon.PromptFun("系统提示", "Introduce the new words about sports");
                 break;
             case 5:
                 YuYinLuRu.gameObject.SetActive(true);
@@ -162,7 +162,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 7:
                 StartCoroutine(loadStreamingAssets.loadTexture("Course9", PPT));
                 yield return new WaitForSeconds(0.3f);
-                promptPanelCon.PromtFun("系统提示", "Lead the student to practice the sentences");
+                promptPanelCon.PromptFun("系统提示", "Lead the student to practice the sentences");
                 break;
             case 8:
                 YuYinLuRu.gameObject.SetActive(true);
@@ -175,7 +175,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
                 yield return new WaitForSeconds(0.3f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course10", PPT));
 
-                promptPanelCon.PromtFun("系统提示", "Ask students to act out the dialogue on the platform");
+                promptPanelCon.PromptFun("系统提示", "Ask students to act out the dialogue on the platform");
                 break;
             case 11:
                 YuYinLuRu.gameObject.SetActive(true);
@@ -185,7 +185,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
                 yield return new WaitForSeconds(0.5f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course11", PPT));
 
-                promptPanelCon.PromtFun("系统提示", "Lead students to learn the sentence: Do you … much?");
+                promptPanelCon.PromptFun("系统提示", "Lead students to learn the sentence: Do you … much?");
                 break;
             case 13:
                 YuYinLuRu.gameObject.SetActive(true);
@@ -203,7 +203,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 17:
                 StartCoroutine(loadStreamingAssets.loadTexture("Course12", PPT));
                 yield return new WaitForSeconds(0.5f);
-                promptPanelCon.PromtFun("系统提示", "Ask students to answer the questions and learn the sentences. ");
+                promptPanelCon.PromptFun("系统提示", "Ask students to answer the questions and learn the sentences. ");
 
                 break;
 
@@ -213,7 +213,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 19:
                 yield return new WaitForSeconds(0.5f);
 
-                promptPanelCon.PromtFun("系统提示", "Ask students to read the dialogue together. ");
+                promptPanelCon.PromptFun("系统提示", "Ask students to read the dialogue together. ");
                 break;
 
             case 20:
@@ -227,13 +227,13 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
                 yield return new WaitForSeconds(6f);
                 StartCoroutine(loadStreamingAssets.IEAudioLoad("19", audioSource));
                 yield return new WaitForSeconds(7f);
-                promptPanelCon.PromtFun("系统提示", "Comment");
+                promptPanelCon.PromptFun("系统提示", "Comment");
 
                 break;
             case 21:
                 yield return new WaitForSeconds(0.5f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course13", PPT));
-                promptPanelCon.PromtFun("系统提示", "Ask students to make a dialogue with partner.");
+                promptPanelCon.PromptFun("系统提示", "Ask students to make a dialogue with partner.");
                 break;
 
             case 22:
@@ -288,7 +288,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 25:
                 yield return new WaitForSeconds(0.5f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course14", PPT));
-                promptPanelCon.PromtFun("系统提示", "Ask students to practice together.");
+                promptPanelCon.PromptFun("系统提示", "Ask students to practice together.");
                 break;
 
             case 26:
@@ -298,7 +298,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 27:
                 yield return new WaitForSeconds(0.5f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course15", PPT));
-                promptPanelCon.PromtFun("系统提示", "Ask students to listen and answer the questions.");
+                promptPanelCon.PromptFun("系统提示", "Ask students to listen and answer the questions.");
 
 
                 break;
@@ -320,7 +320,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 32:
                 yield return new WaitForSeconds(0.5f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course16", PPT));
-                promptPanelCon.PromtFun("系统提示", "Ask students to watch the video and match T or F.");
+                promptPanelCon.PromptFun("系统提示", "Ask students to watch the video and match T or F.");
                 break;
             case 33:
                 YuYinLuRu.gameObject.SetActive(true);
@@ -336,7 +336,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
 
                 LiuChengTu2.color = new Color(255, 255, 255, 128f / 255f);
                 LiuChengTu3.color = new Color(255, 255, 255, 1f);
-                promptPanelCon.PromtFun("系统提示", "Ask students to practice the dialogue with the partner. ");
+                promptPanelCon.PromptFun("系统提示", "Ask students to practice the dialogue with the partner. ");
                 break;
             case 36:
                 YuYinLuRu.gameObject.SetActive(true);
@@ -349,7 +349,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 38:
                 yield return new WaitForSeconds(0.5f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course18", PPT));
-                promptPanelCon.PromtFun("系统提示", "Lead students to finish the task");
+                promptPanelCon.PromptFun("系统提示", "Lead students to finish the task");
                 break;
             case 39:
                 YuYinLuRu.gameObject.SetActive(true);
@@ -366,7 +366,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 41:
                 yield return new WaitForSeconds(0.5f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course19", PPT));
-                promptPanelCon.PromtFun("系统提示", "Explain the key point");
+                promptPanelCon.PromptFun("系统提示", "Explain the key point");
                 break;
 
             case 42:
@@ -391,7 +391,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
                 LiuChengTu5.color = new Color(255, 255, 255, 1f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course21", PPT));
 
-                promptPanelCon.PromtFun("系统提示", "Lead students to finish the task");
+                promptPanelCon.PromptFun("系统提示", "Lead students to finish the task");
                 break;
             case 46:
                 YuYinLuRu.gameObject.SetActive(true);
@@ -419,7 +419,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
 
                 yield return new WaitForSeconds(0.5f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course22", PPT));
-                promptPanelCon.PromtFun("系统提示", "Lead students to finish the task.");
+                promptPanelCon.PromptFun("系统提示", "Lead students to finish the task.");
                 break;
 
             case 49:
@@ -432,7 +432,7 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 51:
                 yield return new WaitForSeconds(0.5f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course23", PPT));
-                promptPanelCon.PromtFun("系统提示", "Summary");
+                promptPanelCon.PromptFun("系统提示", "Summary");
 
                 break;
             case 52:
@@ -441,13 +441,13 @@ public class QueRenAnNiuBtnCon : MonoBehaviour
             case 53:
                 yield return new WaitForSeconds(0.5f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course24", PPT));
-                promptPanelCon.PromtFun("系统提示", "Assign the homework");
+                promptPanelCon.PromptFun("系统提示", "Assign the homework");
                 break;
 
             case 54:
                 yield return new WaitForSeconds(0.5f);
                 StartCoroutine(loadStreamingAssets.loadTexture("Course25", PPT));
-                promptPanelCon.PromtFun("系统提示", "Say goodbye to the class ");
+                promptPanelCon.PromptFun("系统提示", "Say goodbye to the class ");
 
                 break;
             case 55:

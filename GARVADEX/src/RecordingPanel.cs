@@ -14,7 +14,7 @@ public class RecordingPanel : MonoBehaviour
 
     RecordingMsg recordingMsg;
 
-    Coroutine coroutine, coroutine_DoaJiShi;
+    Coroutine coroutine, coroutine_DaoJiShi;
 
     [SerializeField] private Text txtShow;
 
@@ -88,29 +88,29 @@ public class RecordingPanel : MonoBehaviour
     /// <summary>
     /// 结束录音
     /// </summary>
-    /// <param name="data"></param>
-    private void End(bool data)
+    /// <param name="withClip"></param>
+    private void End(bool withClip)
     {
-        // The clip is read in the stop callback. When data is false, null is passed on.
+        // The clip is read in the stop callback. When withClip is false, null is passed on.
         Stop(false, () =>
         {
             if (recordingMsg != null)
             {
-                recordingMsg.RecordEndCallBack?.Invoke(data ? RecordMgr.Instance.GetAudioClip() : null);
+                recordingMsg.RecordEndCallBack?.Invoke(withClip ? RecordMgr.Instance.GetAudioClip() : null);
             }
         });
 
         // Saving and the next dialogue step run whether or not a clip is passed on.
         SaveRecording.instance.SaveAudio();
 
-        Dialogues.instance.NestStep();
+        Dialogues.instance.NextStep();
     }
 
     /// <summary>
     /// 停止录音
     /// </summary>
-    /// <param name="bo"></param>
-    void Stop(bool bo, Action action = null)
+    /// <param name="keepShown"></param>
+    void Stop(bool keepShown, Action action = null)
     {
         if (coroutine != null)
         {
@@ -123,7 +123,7 @@ public class RecordingPanel : MonoBehaviour
 
         RecordMgr.Instance.StopRecord(action);
 
-        gameObject.SetActive(bo);
+        gameObject.SetActive(keepShown);
     }
 
 

@@ -66,16 +66,16 @@ public class RecordingPanel_Course2 : MonoEvent
     }
 
     /// <summary>
-    /// When data is false the end callback gets null instead of the recorded clip, which is how a
-    /// silent-start auto end reports "nothing said".
+    /// When withClip is false the end callback gets null instead of the recorded clip, which is how
+    /// a silent-start auto end reports "nothing said".
     /// </summary>
-    private void End(bool data)
+    private void End(bool withClip)
     {
         Stop(false, () =>
         {
             if (recordingMsg != null && recordingMsg.RecordEndCallBack != null)
             {
-                recordingMsg.RecordEndCallBack(data ? RecordMgr.Instance.GetAudioClip() : null);
+                recordingMsg.RecordEndCallBack(withClip ? RecordMgr.Instance.GetAudioClip() : null);
             }
         });
 
@@ -85,9 +85,9 @@ public class RecordingPanel_Course2 : MonoEvent
     /// <summary>
     /// 结束录音
     /// </summary>
-    /// <param name="bo"></param>
+    /// <param name="keepShown"></param>
     /// <param name="action"></param>
-    private void Stop(bool bo, Action action)
+    private void Stop(bool keepShown, Action action)
     {
         if (coroutine != null)
         {
@@ -126,10 +126,10 @@ public class RecordingPanel_Course2 : MonoEvent
             {
 
                 #region 设置启用
-                image_gxz.GetComponent<Image>().enabled = true;
+                image_gxz.enabled = true;
                 txtContent_gxz.SetActive(true);
                 txtTime_gxz.SetActive(true);
-                JieShuLuYin.GetComponent<Button>().enabled = true;
+                JieShuLuYin.enabled = true;
                 #endregion
 
 
@@ -354,19 +354,19 @@ public class RecordingPanel_Course2 : MonoEvent
     public void JieShuLuYinFun()
     {
         // Ending a Course 2 take hides the in-progress visuals and enables replay and save.
-        image_gxz.GetComponent<Image>().enabled = false;
+        image_gxz.enabled = false;
         txtContent_gxz.SetActive(false);
         txtTime_gxz.SetActive(false);
-        BoFangLuYin.GetComponent<Button>().enabled = true;
-        BaoCunLuYin.GetComponent<Button>().enabled = true;
+        BoFangLuYin.enabled = true;
+        BaoCunLuYin.enabled = true;
     }
     public void BaoCunLuYinFun()
     {
         // After saving, all three buttons are disabled until the next Record enables the end
         // button again.
-        BoFangLuYin.GetComponent<Button>().enabled = false;
-        BaoCunLuYin.GetComponent<Button>().enabled = false;
-        JieShuLuYin.GetComponent<Button>().enabled = false;
+        BoFangLuYin.enabled = false;
+        BaoCunLuYin.enabled = false;
+        JieShuLuYin.enabled = false;
     }
     #endregion
 

@@ -80,7 +80,7 @@ public class Step12Answer : MonoBehaviour
     public void ZuChengJuZi4()
     {
         zuChengAnswer.gameObject.SetActive(true);
-        Dialogues.instance.NestStep();
+        Dialogues.instance.NextStep();
         Debug.Log("缺少语音：    Alice is dancing in the gym.");
     }
 

@@ -46,15 +46,15 @@ public class StepChangeSentence : MonoBehaviour
         AudioLoadAndPlay.instance.SetAnimator(animatorNv_01);
         // Random.Range with int arguments excludes the upper bound, so this gives 1 or 2, each
         // about half the time. No other branch is needed.
-        float i = Random.Range(1, 3);
-        if (i == 1)
+        int version = Random.Range(1, 3);
+        if (version == 1)
         {
             AudioLoadAndPlay.instance.ResLoad("1-14-What are you doing");
             // The text appears 3 seconds after the audio starts, so the written sentence follows
             // the spoken one.
             StartCoroutine(WaitTimeAnswer(answer01, "What are you doing?",3f));
         }
-        else if(i == 2)
+        else if (version == 2)
         {
             AudioLoadAndPlay.instance.ResLoad("1-15-What am I doing");
             StartCoroutine(WaitTimeAnswer(answer01, "What am I doing?", 3f));
@@ -68,13 +68,13 @@ public class StepChangeSentence : MonoBehaviour
     {
         animatorNv_02.SetBool("StandUp", true);
         AudioLoadAndPlay.instance.SetAnimator(animatorNv_02);
-        float i = Random.Range(1, 3);
-        if (i == 1)
+        int version = Random.Range(1, 3);
+        if (version == 1)
         {
             AudioLoadAndPlay.instance.ResLoad("1-16-Sorry");
             StartCoroutine(WaitTimeAnswer(answer02, "Sorry!", 3f));
         } 
-        else if(i == 2)
+        else if (version == 2)
         {
             AudioLoadAndPlay.instance.ResLoad("1-17-She is doing some cleaning in the room");
             StartCoroutine(WaitTimeAnswer(answer02, "She is doing some cleaning in the room.", 3f));
@@ -84,13 +84,13 @@ public class StepChangeSentence : MonoBehaviour
     {
         animatorNv_01.SetBool("SitDown", false);
         animatorNv_01.SetBool("StandUp", true);
-        float i = Random.Range(1, 3);
-        if (i == 1)
+        int version = Random.Range(1, 3);
+        if (version == 1)
         {
             AudioLoadAndPlay.instance.ResLoad("1-18-Where are they dancing");
             StartCoroutine(WaitTimeAnswer(answer03, "Where are they dancing?",  3f));
         }
-        else if(i==2)
+        else if (version == 2)
         {
             AudioLoadAndPlay.instance.ResLoad("1-19-Where are they");
             StartCoroutine(WaitTimeAnswer(answer03, "Where are they?", 3f));
@@ -104,13 +104,13 @@ public class StepChangeSentence : MonoBehaviour
     {
         animatorNv_02.SetBool("SitDown", false);
         animatorNv_02.SetBool("StandUp", true);
-        float i = Random.Range(1, 3);
-        if (i == 1)
+        int version = Random.Range(1, 3);
+        if (version == 1)
         {
             AudioLoadAndPlay.instance.ResLoad("1-20-What are they doing in the lab");
             StartCoroutine(WaitTimeAnswer(answer04, "What are they doing in the lab?", 3f));
         }
-        else if(i == 2)
+        else if (version == 2)
         {
             AudioLoadAndPlay.instance.ResLoad("1-21-What are they doing some cleaning in the lab");
             StartCoroutine(WaitTimeAnswer(answer04, "What are they doing some cleaning in the lab?", 3f));
@@ -120,11 +120,11 @@ public class StepChangeSentence : MonoBehaviour
     /// <summary>
     /// After the delay, shows the text object and then writes the sentence into it.
     /// </summary>
-    IEnumerator WaitTimeAnswer(TextMesh answer, string contant, float time)
+    IEnumerator WaitTimeAnswer(TextMesh answer, string content, float time)
     {
         yield return new WaitForSeconds(time);
         answer.gameObject.SetActive(true);
-        answer.text = contant;
+        answer.text = content;
 
     }
 

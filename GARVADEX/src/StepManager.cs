@@ -266,7 +266,7 @@ public class StepManager : MonoEvent
             case 20:
                 AudioLoadAndPlay.instance.ResLoad("1-54-Thank you all the same");
                 // After the closing line, both dialogue figures sit down 2.5 seconds later.
-                StartCoroutine(WiatTime());
+                StartCoroutine(WaitTimeSitDown());
                 break;
             default:
                 break;
@@ -279,7 +279,7 @@ public class StepManager : MonoEvent
         AudioLoadAndPlay.instance.ResLoad("1-44-What color is it");
     }
 
-    IEnumerator WiatTime()
+    IEnumerator WaitTimeSitDown()
     {
         yield return new WaitForSeconds(2.5f);
         animatorNV_04.SetBool("StandUp", false);

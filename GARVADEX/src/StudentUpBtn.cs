@@ -22,18 +22,18 @@ public class StudentUpBtn : MonoBehaviour
     }
 
     /// <summary>
-    /// Stands the student, plays the clip after 1 s, holds for _IEindex seconds, then sits. When a
-    /// second button is given, it is revealed, which chains to the next student. The first button's
-    /// listeners are cleared at the end, so a later press does nothing.
+    /// Stands the student, plays the clip after 1 s, holds for _TingLiuShiJian seconds, then sits.
+    /// When a second button is given, it is revealed, which chains to the next student. The first
+    /// button's listeners are cleared at the end, so a later press does nothing.
     /// </summary>
-    public IEnumerator S1ButFun(GameObject _student, string _Audio, float _IEindex, Button _studentBtn, Button _studentBtn1)
+    public IEnumerator S1ButFun(GameObject _student, string _Audio, float _TingLiuShiJian, Button _studentBtn, Button _studentBtn1)
     {
-        _student.gameObject.GetComponent<Animator>().SetBool("StandUp", true);
+        _student.GetComponent<Animator>().SetBool("StandUp", true);
         yield return new WaitForSeconds(1f);
         StartCoroutine(loadStreamingAssets.IEAudioLoad(_Audio, audioSource)); //加载我们刚刚下载的声音
-        yield return new WaitForSeconds(_IEindex);
-        _student.gameObject.GetComponent<Animator>().SetBool("StandUp", false);
-        _student.gameObject.GetComponent<Animator>().SetBool("SitDown", true);
+        yield return new WaitForSeconds(_TingLiuShiJian);
+        _student.GetComponent<Animator>().SetBool("StandUp", false);
+        _student.GetComponent<Animator>().SetBool("SitDown", true);
         // A null second button marks the last answer in the chain. In that case the prefer comment
         // prompt opens 2 s after sitting.
         if (_studentBtn1 != null)
@@ -43,11 +43,11 @@ public class StudentUpBtn : MonoBehaviour
         else
         {
             yield return new WaitForSeconds(2f);
-            promptPanelCon.PromtFun("系统提示", "Comment（Explain the usage of prefer）");
+            promptPanelCon.PromptFun("系统提示", "Comment（Explain the usage of prefer）");
         }
 
         yield return new WaitForSeconds(2f);
-        _student.gameObject.GetComponent<Animator>().SetBool("SitDown", false);
+        _student.GetComponent<Animator>().SetBool("SitDown", false);
         _studentBtn.onClick.RemoveAllListeners();//移除所有事件
 
     }
@@ -71,7 +71,7 @@ public class StudentUpBtn : MonoBehaviour
         _student.GetComponent<Animator>().SetBool("SitDown", false);
         if (_shiFouComment == true)
         {
-            promptPanelCon.PromtFun("系统提示", "Comment");
+            promptPanelCon.PromptFun("系统提示", "Comment");
         }
 
 
