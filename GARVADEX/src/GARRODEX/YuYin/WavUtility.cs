@@ -45,7 +45,7 @@ namespace GARRODEX.YuYin
                 writer.Write(dataSize);
                 foreach (float sample in samples)
                 {
-                    writer.Write((short)(Mathf.Clamp(sample, -1f, 1f) * 32767));
+                    writer.Write((short)(Mathf.Clamp(sample, -1f, 1f) * short.MaxValue));
                 }
             }
         }
