@@ -8,8 +8,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 1 to 4 and 10: logging in, the expert entry, the loading screen, the classroom choice
-    /// and the final score, through the Player's scenes and the platform stand-in.
+    /// Logging in, the expert entry, the loading screen, the classroom choice and the final score,
+    /// through the Player's scenes and the platform stand-in.
     /// </summary>
     [Collection("Player")]
     public class EntryTests

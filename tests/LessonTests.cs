@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 5 and 8: the two lessons, driven click by click through the Player's scenes.
+    /// The two lessons, driven click by click through the Player's scenes.
     /// </summary>
     [Collection("Player")]
     public class LessonTests

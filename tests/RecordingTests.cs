@@ -8,8 +8,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 6, 7 and 9: recording a take from the microphone stand-in, saving it, and scoring it
-    /// through the speech stand-in.
+    /// Recording a take from the microphone stand-in, saving it, and scoring it through the speech
+    /// stand-in.
     /// </summary>
     [Collection("Player")]
     public class RecordingTests

@@ -8,8 +8,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 11 to 13 and 15 to 17: the exercises, the game-server client, the event hub across
-    /// scenes, the event-driven panels and the UI behaviours, through the Player's scenes.
+    /// The exercises, the game-server client, the event hub across scenes, the event-driven panels
+    /// and the UI behaviours, through the Player's scenes.
     /// </summary>
     [Collection("Player")]
     public class SceneUiTests

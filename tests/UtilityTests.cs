@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 18 and 19: the utilities, called directly, and the file dialog's native layout.
+    /// The utilities, called directly, and the file dialog's native layout.
     /// </summary>
     public class UtilityTests
     {
