@@ -46,10 +46,10 @@ public class Loginxhj : MonoEvent
         {
             Login();          
         });
-        btn_zhuanjia.onClick.AddListener(()=> { test(); Global.isZhuanJia = true; });
+        btn_zhuanjia.onClick.AddListener(()=> { LoadMain(); Global.isZhuanJia = true; });
         
     }
-    public void test()
+    public void LoadMain()
     {
         SceneMgr.Instance.AsyncLoadScene(new LoadSceneMsg("Main"));
     }
@@ -94,7 +94,7 @@ public class Loginxhj : MonoEvent
             JsonData info = JsonMapper.ToObject(www.downloadHandler.text);
             Global.userId = info["userId"].ToString();
             print(info["userId"].ToString());
-            test();
+            LoadMain();
             Global.isZhuanJia = false;
         }
         else if (inputs_name.text.Length ==0 || inputs_password.text.Length==0)
