@@ -144,8 +144,6 @@ public class RecordingPanel : MonoBehaviour
 
         IsInEnd = false;
 
-        AutoEndDelayTimer = DateTime.Now;
-
         txtTime.text = "00:00/00:00";
         txtShow.text = recordingMsg.Content;
 

@@ -65,7 +65,6 @@ public class TTPBasketball : MonoBehaviour
     {
         AudioLoadAndPlay.instance.ResLoad("1-9-They are playing basketball");
         answer04.gameObject.SetActive(true);
-        answer04.gameObject.SetActive(true);
         // Both figures sit 2.5 seconds after the final answer starts playing.
         StartCoroutine(WaitTime());
     }
